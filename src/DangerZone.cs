@@ -1,0 +1,67 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Oxygen drains every physics step the player stays inside; the warning plays on entry, first time
+/// with one clip, then a repeat clip only when the camera's audio is idle.
+/// </summary>
+[System.Serializable]
+public class DangerZone : MonoBehaviour
+{
+	[System.NonSerialized]
+	private object mainCamera;
+	
+	[System.NonSerialized]
+	private Collider playerCollider;
+	
+	[System.NonSerialized]
+	private AudioPlayer4 audioPlayer;
+	
+	[System.NonSerialized]
+	private OxygenSupply oxygen;
+	
+	[System.NonSerialized]
+	private bool touched = false;
+	
+	public virtual void Start()
+	{
+		mainCamera = GameObject.Find("Main Camera");
+		playerCollider = (Collider) ((((GameObject) mainCamera).GetComponent(typeof(Collider))));
+		audioPlayer = (AudioPlayer4) ((((GameObject) mainCamera).GetComponent(typeof(AudioPlayer4))));
+		oxygen = (OxygenSupply) ((((GameObject) mainCamera).GetComponent("OxygenSupply")));
+	}
+	
+	public virtual void OnTriggerEnter(object playerCollider)
+	{
+		WarnPlayer();
+	}
+	
+	public virtual void OnTriggerStay(object playerCollider)
+	{
+		DamagePlayer();
+	}
+	
+	public virtual void WarnPlayer()
+	{
+		// The first entry always queues Capcom73; later entries play Capcom74 only if nothing is
+		// playing, so repeat warnings are dropped rather than queued.
+		if (!touched)
+		{
+			audioPlayer.Play("Capcom73");
+		}
+		else if (!((GameObject) mainCamera).audio.isPlaying)
+		{
+			audioPlayer.Play("Capcom74");
+		}
+		touched = true;
+	}
+	
+	public virtual void DamagePlayer()
+	{
+		oxygen.Damage();
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,215 @@
+#pragma warning disable 168
+#pragma warning disable 219
+
+
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using UnityScript;
+
+/// <summary>
+/// Switch box puzzle: a random subset of switches adds up exactly to the target voltage.
+/// </summary>
+[System.Serializable]
+public class Switches  : MonoBehaviour
+{
+	public bool debug;
+
+	public int num_switches;
+
+	public int target;
+
+	private int answer_switches;
+
+	private int current_voltage;
+
+	private UnityScript.Lang.Array switches;
+
+	private UnityScript.Lang.Array names;
+
+	public Switches() {
+		this.debug = true;
+		this.num_switches = 5;
+		this.target = 120;
+		this.current_voltage = 0;
+		this.switches = new UnityScript.Lang.Array();
+		this.names = new UnityScript.Lang.Array(new [] {((object)("L6_switch_1")), ((object)("L6_switch_2")), ((object)("L6_switch_3")), ((object)("L6_switch_4")), ((object)("L6_switch_5"))});
+	}
+
+	public virtual void Start()
+	{
+		// Round the target down to a multiple of 5: 123 becomes 120.
+		if (this.target % 5 != 0)
+		{
+			this.target -= this.target % 5;
+		}
+		// Each used switch gives at least 5, so the target must be at least 5 per switch.
+		if (this.target < 5 * this.num_switches)
+		{
+			this.target = 5 * this.num_switches;
+		}
+		// Clamped to 2 through the number of named switch objects, which is 5.
+		if (this.num_switches < 2)
+		{
+			this.num_switches = 2;
+		}
+		if (this.num_switches > this.names.length)
+		{
+			this.num_switches = this.names.length;
+		}
+		this.InitializeSwitches(this.GenerateSolution());
+		if (this.debug)
+		{
+			this.PrintSolution();
+		}
+	}
+
+	public virtual UnityScript.Lang.Array GenerateSolution()
+	{
+		UnityScript.Lang.Array temp_Array = new UnityScript.Lang.Array();
+		int i = 0;
+		for (; i < this.num_switches; i++)
+		{
+			temp_Array[i] = 5;
+		}
+		UnityScript.Lang.Array solution = temp_Array;
+		// Upper bound is exclusive, so 2 to num_switches-1 switches form the answer; with 5
+		// switches, 2 to 4.
+		this.answer_switches = UnityEngine.Random.Range(2, this.num_switches);
+		// Each answer switch already holds 5; the rest is handed out in steps of 5. Target 120
+		// with 3 answer switches leaves 21 steps.
+		int t = (this.target - 5 * this.answer_switches) / 5;
+		int k = 0;
+		for (; 0 < t; t--)
+		{
+			k = UnityEngine.Random.Range(0, this.answer_switches);
+			solution[(int)k] =  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", solution[(int)k],  5);
+		}
+		int min = 1;
+		// Decoy values range from 5 up to below three quarters of the target: target 120 gives 5
+		// to 85.
+		int max = this.target * 3 / 4 / 5;
+		for (int j = this.answer_switches; j < this.num_switches; j++)
+		{
+			solution[j] =  UnityEngine.Random.Range(min, max) * 5;
+		}
+		return solution;
+	}
+
+	public virtual void InitializeSwitches(object solution)
+	{
+		int target_item;
+		UnityScript.Lang.Array nums = new UnityScript.Lang.Array();
+		int i;
+		for (i = 0; i < this.num_switches; i++)
+		{
+			nums[i] = i;
+		}
+		for (i = 0; i < this.num_switches; i++)
+		{
+			// Assigns solution values to physical switches in random order, so the answer switches
+			// are not always the first ones.
+			target_item = UnityEngine.Random.Range(0, nums.length);
+			var temp_Info = new Boo.Lang.Hash();
+			temp_Info.Add("on", false);
+			temp_Info.Add("value", Boo.Lang.Runtime.RuntimeServices.GetSlice(solution, string.Empty, new [] {nums[target_item]}));
+			temp_Info.Add("animations", GameObject.Find((string)this.names[i]).GetComponent(typeof(Animation)));
+			this.switches[i] = temp_Info;
+			// "used" marks answer switches only when debug is on; it is used only by
+			// PrintSolution.
+			if (this.debug && Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", nums[(int)target_item], this.answer_switches)))
+			{
+				Boo.Lang.Runtime.RuntimeServices.SetSlice(this.switches[i], string.Empty, new [] {((object)("used")), ((object)(true))});
+			}
+			nums.RemoveAt(target_item);
+		}
+	}
+
+	public virtual int GetVoltage()
+	{
+		return this.current_voltage;
+	}
+
+	public virtual int GetTargetVoltage()
+	{
+		return this.target;
+	}
+
+	public virtual bool Solved()
+	{
+		return this.current_voltage == this.target;
+	}
+
+	public virtual void ToggleSwitch(object n)
+	{
+		// n counts from 1, matching the number keys 1 to 5.
+		object _1 = this.switches[Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", n, (int)1))];
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("on"))})))
+		{
+			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new [] {((object)("on")), ((object)(false))});
+			this.current_voltage -= Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("value"))}));
+			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("animations"))}), "CrossFade", new object[] {"off"}, typeof(MonoBehaviour));
+		}
+		else
+		{
+			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new [] {((object)("on")), ((object)(true))});
+			this.current_voltage += Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("value"))}));
+			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("animations"))}), "CrossFade", new object[] {"on"}, typeof(MonoBehaviour));
+		}
+	}
+
+	public virtual void PrintSolution()
+	{
+		string output = string.Empty;
+		output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(" Target Voltage: ", this.target), "\n"));
+		output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "------------------\n");
+		for (int i = 0; i < this.num_switches; i++)
+		{
+			output = (string)Boo.Lang.Runtime.RuntimeServices.Coerce( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", output,  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(" Switch ", (i + 1)), ": "), Boo.Lang.Runtime.RuntimeServices.GetSlice(this.switches[i], string.Empty, new [] {((object)("value"))}))), typeof(string));
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.GetSlice(this.switches[i], string.Empty, new [] {((object)("used"))})))
+			{
+				output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, " *");
+			}
+			output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "\n");
+		}
+		output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "\n Starred switches sum to target voltage.\n");
+		Debug.Log(output);
+	}
+
+	public virtual void Update()
+	{
+		if (Input.GetKeyUp("1"))
+		{
+			this.ToggleSwitch(1);
+		}
+		if (Input.GetKeyUp("2"))
+		{
+			this.ToggleSwitch(2);
+		}
+		if (Input.GetKeyUp("3"))
+		{
+			this.ToggleSwitch(3);
+		}
+		if (Input.GetKeyUp("4"))
+		{
+			this.ToggleSwitch(4);
+		}
+		if (Input.GetKeyUp("5"))
+		{
+			this.ToggleSwitch(5);
+		}
+		// Key 6 rebuilds the puzzle but does not reset current_voltage or the switch "on" states.
+		if (Input.GetKeyUp("6"))
+		{
+			this.InitializeSwitches(this.GenerateSolution());
+			this.PrintSolution();
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
+#pragma warning restore 168
+#pragma warning restore 219

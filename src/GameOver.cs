@@ -125,7 +125,7 @@ public class GameOver : MonoBehaviour
             20,
             TEXTFIELD_WIDTH,
             BUTTON_HEIGHT
-        ), user.Username(), "heading");
+        ), (string) user.Username(), "heading");
 
         GUI.Box(new Rect(
             20,

@@ -29,6 +29,7 @@ public class QuickHelp : MonoBehaviour
 		// the panel.
 		screenPos = camera.ViewportToScreenPoint(helpPos);
 		isEnabled = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(gameObject.GetComponent("User"), "GetQuickHelp", new object[0], typeof(MonoBehaviour)));
+		ShowQuickHelp();
 	}
 	public void OnGUI()
 	{

@@ -82,8 +82,8 @@ public class User : MonoBehaviour { // Authentication for users.
 		PlayerPrefs.SetFloat(username + ".mouseSensitivity", f); // New value.
 	}
 	
-	public int GetClosedCaptions() { // Current closed caption value.
-		return PlayerPrefs.GetInt(username + ".closedCaptions");
+	public bool GetClosedCaptions() { // Current closed caption value.
+		return PlayerPrefs.GetInt(username + ".closedCaptions") != 0;
 	}
 	
 	public void SetClosedCaptions(bool b) { // Changes whether we do closed captioning.
@@ -94,8 +94,8 @@ public class User : MonoBehaviour { // Authentication for users.
 		}
 	}
 	
-	public int GetModuleInfo() { // Current module info value.
-		return PlayerPrefs.GetInt(username + ".moduleInfo");
+	public bool GetModuleInfo() { // Current module info value.
+		return PlayerPrefs.GetInt(username + ".moduleInfo") != 0;
 	}
 	
 	public void SetModuleInfo(bool b) { // Changes whether we do module info.
@@ -106,8 +106,8 @@ public class User : MonoBehaviour { // Authentication for users.
 		}
 	}
 	
-	public int GetQuickHelp() { // Current quick help value.
-		return PlayerPrefs.GetInt(username + ".quickHelp");
+	public bool GetQuickHelp() { // Current quick help value.
+		return PlayerPrefs.GetInt(username + ".quickHelp") != 0;
 	}
 	
 	public void SetQuickHelp(bool b) { // Changes whether we do quick help.
@@ -126,8 +126,8 @@ public class User : MonoBehaviour { // Authentication for users.
 		}
 	}
 
-	public int GetGoodGraphics() { // Value indicating whether the user wants a better visual experience.
-		return PlayerPrefs.GetInt(username + ".goodGraphics");
+	public bool GetGoodGraphics() { // Value indicating whether the user wants a better visual experience.
+		return PlayerPrefs.GetInt(username + ".goodGraphics") != 0;
 	}
 	
 	public void UpdateStats(object time, object EVANumber, object EVAScore, object completed) { // Updates the stats for the given user.

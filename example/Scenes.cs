@@ -160,7 +160,7 @@ public static class Scenes
 	private static void Modules(string ahead)
 	{
 		GameObject parent = Obj("InformationTriggers", 0, 0, 0);
-		foreach (var (name, z, y, size) in new[] { ("questInfo", 2f, 0f, 8f), (ahead, 30f, 8f, 10f) })
+		foreach (var (name, z, y, size) in new[] { ("questInfo", 2f, 0f, 8f), (ahead, 30f, 16f, 10f) })
 		{
 			GameObject module = Obj(name, 0, y, z, parent);
 			module.tag = "InfoTrigger";

@@ -16,6 +16,7 @@ public abstract class Play : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
 		Engine.Output = output;
+		UnityEngine.Random.seed = 7;
 	}
 
 	public void Dispose()

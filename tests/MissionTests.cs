@@ -70,6 +70,20 @@ public class MissionTests : Play
 	}
 
 	[Fact]
+	public void TCyclesTheToolsHTheHeadlampAndVTheVisorGlow()
+	{
+		Start("Station_2");
+		Do("key x\nkey t");
+		Assert.Contains("Label \"Hand Power\"", Screen);
+		Do("key t\nkey t\nkey h\nkey v");
+		Assert.Contains("Label \"\" (16 64 100 25)", Screen);
+		Assert.Equal(0.5f, Player.light.intensity);
+		Assert.False(Player.GetComponent<GlowEffect>().enabled);
+		Do("key h");
+		Assert.Equal(0f, Player.light.intensity);
+	}
+
+	[Fact]
 	public void TheSensitivityKeysNeverLeaveThreeToFifteen()
 	{
 		Start("Station_2");

@@ -10,7 +10,7 @@ public class Spacewalk2Tests : Play
 		LogIn("ann");
 		Do("key 2\nkey s\nwait 0.5\nkey escape\nkey o\nkey c");
 		Assert.Equal("Station_2", Engine.LoadedScene);
-		Do("key x\nkey t\nhold w 6.5\nkey z");
+		Do("key x\nhold w 6.5\nkey z\nkey space\nkey t");
 		Assert.True(Player.GetComponent<State2>().GetObjective1Complete());
 		Assert.Contains("Box \" | You're getting close. You're looking for two blue restraints.\"", Screen);
 		Do("key space\nwait 1\nkey space\nhold d 3.12\nkey z\nkey space\nwait 1\nkey space");
@@ -20,7 +20,7 @@ public class Spacewalk2Tests : Play
 		Do("key d\nwait 0.2");
 		Assert.Equal("Station_Orbit", Engine.LoadedScene);
 		Assert.Contains("Completed: Yes |  Best Score: 6", Screen);
-		foreach (string line in new[] { "Capcom10", "Capcom11", "Capcom12", "Capcom13", "Capcom14", "Capcom18" })
+		foreach (string line in new[] { "Capcom10", "Capcom11", "Capcom23", "Capcom12", "Capcom13", "Capcom14", "Capcom18" })
 			Assert.Equal(1, Times("[audio] " + line));
 		Assert.Equal(0, Engine.Errors);
 	}

@@ -43,18 +43,20 @@ public class Spacewalk4Tests : Play
 	}
 
 	[Fact]
-	public void TouchingTheArrayAgainWarnsOnlyWhileTheAudioIsIdle()
+	public void TouchingTheArrayWarnsAgainOnlyWhileTheAudioIsIdleAndDrainsOxygen()
 	{
 		Start("Station_4");
 		On<ArmDebark>("ArmDebark").dangerzone.active = true;
-		DangerZone zone = GameObject.Find("DangerZone").GetComponent<DangerZone>();
-		Do("wait 0.1");
-		zone.WarnPlayer();
-		zone.WarnPlayer();
-		Do("wait 4");
+		Player.transform.position = new Vector3(1.5f, 0, 36.95f);
+		OxygenSupply oxygen = Player.GetComponent<OxygenSupply>();
+		Do("hold w 0.5\nkey z");
+		float inside = oxygen.GetRemainingOxygen();
+		Do("wait 1");
+		Assert.True(inside - oxygen.GetRemainingOxygen() > 0.1f);
+		Do("hold s 0.5\nkey z\nhold w 0.5\nkey z");
 		Assert.Equal(1, Times("[audio] Capcom73"));
 		Assert.Equal(0, Times("[audio] Capcom74"));
-		zone.WarnPlayer();
+		Do("hold s 0.5\nkey z\nwait 2\nhold w 0.5\nkey z");
 		Assert.Equal(1, Times("[audio] Capcom74"));
 	}
 

@@ -80,9 +80,6 @@ namespace UnityEngine
 		private Vector3 from;
 
 		public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
-		public bool isPlaying => current != null;
-		public bool IsPlaying(string name) => current != null && clips.TryGetValue(name, out AnimationClip c) && c == current;
-		public string CurrentClip => current?.name;
 
 		public bool Play(string name)
 		{
@@ -125,12 +122,10 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public Vector3 centerOfMass;
-		public bool isKinematic;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public void AddForce(Vector3 force) => velocity += force / mass * Time.fixedDeltaTime;
 		internal void Integrate(float dt)
 		{
-			if (isKinematic) return;
 			transform.position += velocity * dt;
 			float w = angularVelocity.magnitude;
 			if (w > 1e-6f) transform.rotation = Quaternion.AngleAxis(w * dt * 180 / Mathf.PI, angularVelocity) * transform.rotation;
@@ -199,7 +194,6 @@ namespace UnityEngine
 		public int subMeshCount = 1;
 		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; submeshes.Clear(); }
 		public void SetTriangles(int[] triangles, int submesh) => submeshes[submesh] = triangles;
-		public int[] GetTriangles(int submesh) => submeshes.TryGetValue(submesh, out int[] t) ? t : new int[0];
 	}
 
 	public class Material : Object

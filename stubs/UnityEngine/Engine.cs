@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static void Print(string line) => Output.WriteLine(line);
 
 		public static void RegisterScene(string name, Action build) => scenes[name] = build;
-		public static bool HasScene(string name) => scenes.ContainsKey(name);
 
 		// Everything back to a fresh start of the player.
 		public static void Reset()

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 forward => new Vector3(0, 0, 1);
@@ -55,7 +54,6 @@ namespace UnityEngine
 		// Rotates about z, then x, then y, as the engine's Euler angles do.
 		public static Quaternion Euler(float x, float y, float z) =>
 			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -81,9 +79,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white => new Color(1, 1, 1, 1);
-		public static Color yellow => new Color(1, 0.92f, 0.016f, 1);
 		public static bool operator ==(Color p, Color q) => p.r == q.r && p.g == q.g && p.b == q.b && p.a == q.a;
 		public static bool operator !=(Color p, Color q) => !(p == q);
 		public override bool Equals(object o) => o is Color c && c == this;

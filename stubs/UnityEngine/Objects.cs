@@ -212,7 +212,7 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
 		}
-		public void Rotate(Vector3 eulerAngles) => localRotation = localRotation * Quaternion.Euler(eulerAngles);
+		public void Rotate(Vector3 eulerAngles) => localRotation = localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
 		public void Translate(float x, float y, float z) => position += TransformDirection(new Vector3(x, y, z));
 		public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 	}

@@ -65,9 +65,7 @@ namespace UnityEngine
 		internal static void Clear() { down.Clear(); up.Clear(); mouseUp = false; mouseDelta = Vector2.zero; }
 
 		public static bool GetKey(string name) => held.Contains(ToKeyCode(name));
-		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(string name) => down.Contains(ToKeyCode(name));
-		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(string name) => up.Contains(ToKeyCode(name));
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
@@ -156,7 +154,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static string loadedLevelName => Engine.LoadedScene;
 		public static void LoadLevel(string name) => Engine.RequestLoad(name);
 		public static void OpenURL(string url) => Engine.Print("[browser] opens " + url);
 		// Web player calls: this is a standalone player, so they are not reached.

@@ -43,7 +43,7 @@ public static class Program
 		}
 		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
 		{
-			Console.WriteLine("Cannot read \"" + line.Trim() + "\": " + e.Message);
+			Console.WriteLine("Cannot read \"" + line.Trim() + "\": " + (e is IndexOutOfRangeException ? "a value is missing" : e.Message));
 			return;
 		}
 		Console.WriteLine("Unknown command \"" + words[0] + "\": use key, hold, type, click, mouse, wait or screen.");

@@ -37,7 +37,6 @@ namespace Boo.Lang.Runtime
 					case "op_Addition": return Narrow(x + y, wide);
 					case "op_Subtraction": return Narrow(x - y, wide);
 					case "op_Multiply": return Narrow(x * y, wide);
-					case "op_Division": return Narrow(x / y, wide);
 					case "op_Modulus": return Narrow(x % y, wide);
 				}
 			}
@@ -50,7 +49,6 @@ namespace Boo.Lang.Runtime
 					case "op_Addition": r = x + y; break;
 					case "op_Subtraction": r = x - y; break;
 					case "op_Multiply": r = x * y; break;
-					case "op_Division": r = x / y; break;
 					case "op_Modulus": r = x % y; break;
 				}
 				if (r != null) return wide ? r : (object)(float)(double)r;
@@ -60,8 +58,6 @@ namespace Boo.Lang.Runtime
 			{
 				case "op_GreaterThan": return p > q;
 				case "op_LessThan": return p < q;
-				case "op_GreaterThanOrEqual": return p >= q;
-				case "op_LessThanOrEqual": return p <= q;
 			}
 			throw new InvalidOperationException("unknown operator " + op);
 		}

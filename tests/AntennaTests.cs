@@ -19,6 +19,10 @@ public class AntennaTests : Play
 		Assert.True(state.GetObjective2Complete());
 		Assert.Contains("Puzzle solved!", Heard);
 		Assert.Contains("Label \"120\" (26 155 50 20) [colour 0 1 0]", Screen);
+		Player.GetComponent<AudioPlayer5>().Play("Capcom8");
+		Do("wait 0.1");
+		Assert.Contains("Box \" | Press the ESC key for help.\"", Screen);
+		Assert.Equal(1, Times("[audio] Capcom8"));
 		Do("key 1\nkey 1\nkey escape\nkey a\nwait 0.1");
 		Assert.Contains("MISSION SUCCESSFUL", Screen);
 		Assert.Equal(0, Engine.Errors);

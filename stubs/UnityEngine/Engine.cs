@@ -213,10 +213,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void SendToObject(GameObject g, string message, object arg)
+		private static void SendToObject(GameObject g, string message, params object[] args)
 		{
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
-				if (b.Live && b.started) Send(b, message, arg);
+				if (b.Live && b.started) Send(b, message, args);
 		}
 
 		// Calls a script message by reflection, public or not; one that returns IEnumerator runs as a coroutine.
@@ -288,8 +288,7 @@ namespace UnityEngine
 				}
 				if (visible == r.visible) continue;
 				r.visible = visible;
-				foreach (MonoBehaviour b in r.gameObject.components.OfType<MonoBehaviour>().ToList())
-					if (b.Live && b.started) Send(b, visible ? "OnBecameVisible" : "OnBecameInvisible");
+				SendToObject(r.gameObject, visible ? "OnBecameVisible" : "OnBecameInvisible");
 			}
 		}
 

@@ -82,13 +82,11 @@ namespace UnityEngine
 		{
 			int rows = (texts.Length + xCount - 1) / xCount;
 			float w = r.width / xCount, h = r.height / rows;
+			Rect Cell(int i) => new Rect(r.x + i % xCount * w, r.y + i / xCount * h, w, h);
 			for (int i = 0; i < texts.Length; i++)
-			{
-				Rect cell = new Rect(r.x + i % xCount * w, r.y + i / xCount * h, w, h);
-				if (ClickedIn(cell)) selected = i;
-			}
+				if (ClickedIn(Cell(i))) selected = i;
 			for (int i = 0; i < texts.Length; i++)
-				Record("Toggle", texts[i] + (i == selected ? " [on]" : " [off]"), new Rect(r.x + i % xCount * w, r.y + i / xCount * h, w, h));
+				Record("Toggle", texts[i] + (i == selected ? " [on]" : " [off]"), Cell(i));
 			return selected;
 		}
 

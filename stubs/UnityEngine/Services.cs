@@ -92,14 +92,14 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 
-		internal static IEnumerable<(Collider c, Vector3 min, Vector3 max)> Boxes() =>
+		internal static List<(Collider c, Vector3 min, Vector3 max)> Boxes() =>
 			Engine.Live<Collider>().Where(c => c.enabled).Select(c => (c, ok: c.GetBox(out Vector3 min, out Vector3 max), min, max))
 				.Where(x => x.ok).Select(x => (x.c, x.min, x.max)).ToList();
 
 		internal static void Simulate(float dt)
 		{
 			foreach (Rigidbody rb in Engine.Live<Rigidbody>()) rb.Integrate(dt);
-			var boxes = Boxes().ToList();
+			var boxes = Boxes();
 			var overlapping = new List<(Collider, Collider)>();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)

@@ -279,7 +279,7 @@ public static class Scenes
 
 	public static void Station5()
 	{
-		GameObject cam = Mission(0, typeof(State5), typeof(AudioPlayer5), typeof(Inventory5), typeof(Interaction5), typeof(GameOver));
+		GameObject cam = Mission(5, typeof(State5), typeof(AudioPlayer5), typeof(Inventory5), typeof(Interaction5), typeof(GameOver));
 		Modules("p1Info");
 		Multimeter meter = cam.GetComponent<Multimeter>();
 		meter.layer_mask = 1 << Reachable;

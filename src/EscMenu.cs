@@ -58,7 +58,7 @@ public class EscMenu : MonoBehaviour {
 
 		"\n\n"+
 
-		"  Q      E        Upward, Downward"+"\n\n"+
+		"  Q      E        Downward, Upward"+"\n\n"+
 
 		"     W            Forward"+"\n"+
 		"  A  S  D        Left, Backward, Right"+"\n\n"+

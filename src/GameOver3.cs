@@ -200,16 +200,15 @@ public string PrintMissionStatsRHS() {
     // -120.
     int timeBonus = (expectedTime - timeElapsed);        //time bonus is that many points
     float OxyRemaining = stats.GetRemainingOxygen();
-    // The cast truncates: 0.456 oxygen gives 45 points, while CalcScore keeps 45.6 as a float.
-    int oxyBonus = ((int)(OxyRemaining * 100));          //oxygen bonus is oxygen remaining times 100
+    // Rounded as GameOver shows it: 0.456 oxygen gives 46 points.
+    int oxyBonus = System.Convert.ToInt32(OxyRemaining * 100);          //oxygen bonus is oxygen remaining times 100
     int numToolsCollected = stats.GetNumToolsCollected();
     int toolsBonus = numToolsCollected * 100;            //100 points per tool collected
     Boo.Lang.Hash[] objectives = stats.GetObjectives();
     string objectiveAwarded = "Incomplete";
     if (RuntimeServices.ToBool(objectives[0]["status"])) { objectiveAwarded = "" + objectives[0]["value"]; }     //the primary objective is worth a lot
-    // The total is cast to int for display, so it can read one point lower than the float that
-    // UpdateStats stores.
-    int totalScore = (int)CalcScore();
+    // The total is rounded, as UpdateStats stores it.
+    int totalScore = System.Convert.ToInt32(CalcScore());
     string statement = "MISSION FAILED";
    if (stats.MissionIsComplete()) { statement = "MISSION SUCCESSFUL";};
     statement += "\n\n\n" + expectedTime + " s" + "\n-" + "\n"

@@ -41,6 +41,8 @@ public class Multimeter  : MonoBehaviour
 
 	private int returned_voltage;
 
+	private int shown_target_voltage;
+
 	public Color gui_color;
 
 	public Color target_voltage_color;
@@ -122,11 +124,11 @@ public class Multimeter  : MonoBehaviour
 				this.target_voltage = -1;
 			}
 		}
-		// Labels and colour are rebuilt only when the measured value changes, so a target change
-		// alone is not shown until the voltage also changes.
-		if (this.returned_voltage != this.measured_voltage)
+		// Labels and colour are rebuilt only when the measured value or the target changes.
+		if (this.returned_voltage != this.measured_voltage || this.target_voltage != this.shown_target_voltage)
 		{
 			this.measured_voltage = this.returned_voltage;
+			this.shown_target_voltage = this.target_voltage;
 			this.measured_voltage_s = ((this.measured_voltage >= 0) ? Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, this.measured_voltage) : "--");
 			this.target_voltage_s = ((this.target_voltage >= 0) ? Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, this.target_voltage) : "--");
 			if (this.measured_voltage < 0)

@@ -8,7 +8,7 @@ public class AntennaTests : Play
 	public void FindTheAntennaAndSetTheSwitchBoxToItsTarget()
 	{
 		Start("Station_5");
-		Do("key t\nhold w 5\nkey z\nwait 1.1");
+		Do("hold w 5\nkey z\nkey t\nwait 1.1");
 		State5 state = Player.GetComponent<State5>();
 		Assert.True(state.GetObjective1Complete());
 		Assert.Contains("Label \"0\" (26 155 50 20) [colour 1 1 0]", Screen);

@@ -36,11 +36,13 @@ public class Spacewalk3Tests : Play
 		Do("key z");
 		FlyTo(new Vector3(0, 0, 4));
 		FlyTo(Vector3.zero);
+		Player.GetComponent<OxygenSupply>().o2 = 0.456f;
 		Do("key c\nwait 0.1");
 		Assert.Contains("MISSION SUCCESSFUL", Screen);
 		Assert.Contains("| 2 | x | 100 | ---- | 200 |", Screen);
+		string total = Screen.Split('\n').Single(l => l.StartsWith("Label \"MISSION SUCCESSFUL")).Split(" | ").Last().Split('"')[0];
 		Do("key d\nwait 0.2");
-		Assert.Contains("Spacewalk 3 |  Completed: Yes", Screen);
+		Assert.Contains("Spacewalk 3 |  Completed: Yes |  Best Score: " + total + " |", Screen);
 		Assert.Equal(0, Engine.Errors);
 	}
 

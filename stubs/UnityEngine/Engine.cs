@@ -184,7 +184,7 @@ namespace UnityEngine
 			g.destroyed = true;
 			foreach (Component c in g.components) c.destroyed = true;
 			objects.Remove(g);
-			StopCoroutinesOf(g);
+			SwitchOff(g);
 		}
 
 		internal static IEnumerable<T> Live<T>() where T : Component =>
@@ -273,7 +273,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutinesOf(GameObject g) => coroutines.RemoveAll(c => c.owner.gameObject == (object)g);
+		// A switched-off or destroyed object stops its coroutines; switched on again, it becomes
+		// visible and enters its triggers anew.
+		internal static void SwitchOff(GameObject g)
+		{
+			coroutines.RemoveAll(c => c.owner.gameObject == (object)g);
+			foreach (Renderer r in g.components.OfType<Renderer>()) r.visible = false;
+			touching.RemoveWhere(p => p.Item1.gameObject == (object)g || p.Item2.gameObject == (object)g);
+		}
 
 		private static void UpdateVisibility()
 		{

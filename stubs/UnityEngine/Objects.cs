@@ -58,7 +58,7 @@ namespace UnityEngine
 				isActive = value;
 				foreach (Behaviour b in components.OfType<Behaviour>().ToList())
 					if (b.enabled) Engine.Send(b, value ? "OnEnable" : "OnDisable");
-				if (!value) Engine.StopCoroutinesOf(this);
+				if (!value) Engine.SwitchOff(this);
 			}
 		}
 		public void SetActiveRecursively(bool state)

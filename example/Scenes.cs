@@ -106,7 +106,7 @@ public static class Scenes
 
 	// The astronaut ("Main Camera") with every script a mission runs, the background camera, the
 	// module information triggers and the inactive debriefing; returns the astronaut.
-	private static GameObject Mission(int eva, Type state, Type audio, Type inventory, Type interaction, Type gameOver)
+	private static GameObject Mission(int eva, Type state, Type audio, Type inventory, Type interaction, Type gameOver, params string[] briefing)
 	{
 		GameObject cam = Obj("Main Camera", 0, 0, 0);
 		cam.tag = "MainCamera";
@@ -128,6 +128,7 @@ public static class Scenes
 		Add<NoiseEffect>(cam).enabled = false;
 		Add<Alert>(cam);
 		Add(cam, audio);
+		Add<MissionBriefing>(cam).lines = briefing;
 		Add(cam, inventory);
 		Set(Add(cam, interaction), "layerMask", (LayerMask)(1 << Reachable));
 		Add<MiniMap>(cam);
@@ -172,7 +173,7 @@ public static class Scenes
 
 	public static void Station1()
 	{
-		GameObject cam = Mission(1, typeof(State1), typeof(AudioPlayer), typeof(Inventory1), typeof(Interaction), typeof(GameOver));
+		GameObject cam = Mission(1, typeof(State1), typeof(AudioPlayer), typeof(Inventory1), typeof(Interaction), typeof(GameOver), "Capcom19", "Capcom8");
 		Modules("s6Info");
 		GameObject zone = Zone("MeasurementZone", typeof(AtS5Trigger), 1, 0, 9, 12, 6, 6);
 		foreach (float x in new[] { 0f, 2f })
@@ -196,7 +197,7 @@ public static class Scenes
 
 	public static void Station2()
 	{
-		GameObject cam = Mission(2, typeof(State2), typeof(AudioPlayer2), typeof(Inventory2), typeof(Interaction2), typeof(GameOver));
+		GameObject cam = Mission(2, typeof(State2), typeof(AudioPlayer2), typeof(Inventory2), typeof(Interaction2), typeof(GameOver), "Capcom19", "Capcom22", "Capcom9", "Capcom8");
 		Modules("s6Info");
 		Zone("S6Zone", typeof(AtS6Trigger), 1, 0, 9, 12, 6, 6);
 		GameObject s6 = Obj("S6_model", 0, 0, 12);
@@ -224,7 +225,8 @@ public static class Scenes
 
 	public static void Station3()
 	{
-		GameObject cam = Mission(3, typeof(State3), typeof(AudioPlayer3), typeof(Inventory3), typeof(Interaction3), typeof(GameOver3));
+		GameObject cam = Mission(3, typeof(State3), typeof(AudioPlayer3), typeof(Inventory3), typeof(Interaction3), typeof(GameOver3),
+			"Capcom19", "Capcom1", "Capcom2", "Capcom3", "Capcom4", "Capcom8");
 		Add<AbortMissionDialog3>(cam).enabled = false;
 		Modules("s3s4Info");
 		Zone("AirlockExit", typeof(AirlockExitTrigger3), 0, 0, 0, 4, 4, 4);
@@ -245,7 +247,8 @@ public static class Scenes
 
 	public static void Station4()
 	{
-		GameObject cam = Mission(4, typeof(State4), typeof(AudioPlayer4), typeof(Inventory4), typeof(Interaction4), typeof(GameOver));
+		GameObject cam = Mission(4, typeof(State4), typeof(AudioPlayer4), typeof(Inventory4), typeof(Interaction4), typeof(GameOver),
+			"Capcom19", "Capcom58", "Capcom59", "Capcom60", "Capcom61", "Capcom8");
 		Modules("p6Info");
 		GameObject scaleFix = Obj("Scale_fix", 0, 0, 0);
 		GameObject arm = Obj("Arm_ride", 0, 0, 6, scaleFix);
@@ -279,7 +282,7 @@ public static class Scenes
 
 	public static void Station5()
 	{
-		GameObject cam = Mission(5, typeof(State5), typeof(AudioPlayer5), typeof(Inventory5), typeof(Interaction5), typeof(GameOver));
+		GameObject cam = Mission(5, typeof(State5), typeof(AudioPlayer5), typeof(Inventory5), typeof(Interaction5), typeof(GameOver), "Capcom19", "Capcom8");
 		Modules("p1Info");
 		Multimeter meter = cam.GetComponent<Multimeter>();
 		meter.layer_mask = 1 << Reachable;

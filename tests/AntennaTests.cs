@@ -22,7 +22,7 @@ public class AntennaTests : Play
 		Player.GetComponent<AudioPlayer5>().Play("Capcom8");
 		Do("wait 0.1");
 		Assert.Contains("Box \" | Press the ESC key for help.\"", Screen);
-		Assert.Equal(1, Times("[audio] Capcom8"));
+		Assert.Equal(2, Times("[audio] Capcom8"));
 		Do("key 1\nkey 1\nkey escape\nkey a\nwait 0.1");
 		Assert.Contains("MISSION SUCCESSFUL", Screen);
 		Assert.Equal(0, Engine.Errors);

@@ -10,7 +10,7 @@ public class MissionTests : Play
 	public void TheEscMenuPausesShowsTheStatusAndKeepsTheSettings()
 	{
 		LogIn("ann");
-		Do("key 2\nkey s\nwait 0.5\nkey x\nkey escape");
+		Do("key 2\nkey s\nwait 12.5\nkey x\nkey escape");
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(Player.GetComponent<FreeMouseLook>().enabled);
 		Assert.DoesNotContain("Label \"Oxygen\"", Screen);
@@ -34,12 +34,32 @@ public class MissionTests : Play
 		Assert.True(Player.GetComponent<FreeMouseLook>().enabled);
 		Assert.Contains("Label \"Oxygen\"", Screen);
 
-		Do("key escape\nkey a\nwait 0.1\nkey d\nwait 0.2\nkey s\nwait 0.5");
+		Do("key escape\nkey a\nwait 0.1\nkey d\nwait 0.2\nkey s\nwait 12.5");
 		Assert.Equal(9.75f, Player.GetComponent<FreeMouseLook>().sensitivityX);
 		User user = Player.GetComponent<User>();
 		Assert.True(user.GetClosedCaptions() && !user.GetModuleInfo() && !user.GetQuickHelp() && user.GetGoodGraphics());
 		Assert.DoesNotContain("Quick Help", Screen);
 		Assert.Equal(0, Engine.Errors);
+	}
+
+	[Fact]
+	public void TheBriefingPlaysInOrderHoldsTheMenuAndTheOxygenAndPRepeatsIt()
+	{
+		LogIn("ann");
+		Do("key 3\nkey s\nwait 0.5\nkey x\nhold w 1\nkey z\nkey escape\nwait 14");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Contains("Scrollbar \"1\"", Screen);
+		Assert.Contains("Label \"+0 s\"", Screen);
+		Assert.Contains("Box \" | Press the ESC key for help.\"", Screen);
+		Do("wait 3\nkey escape");
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(new[] { "Capcom19", "Capcom1", "Capcom2", "Capcom3", "Capcom4", "Capcom8" },
+			Heard.Split('\n').Where(l => l.StartsWith("[audio] Capcom")).Select(l => l.Substring(8)));
+		Do("key escape\nhold w 1\nkey z");
+		Assert.DoesNotContain("Scrollbar \"1\"", Screen);
+		Do("key p\nkey escape");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(2, Times("[audio] Capcom19"));
 	}
 
 	[Fact]
@@ -112,7 +132,7 @@ public class MissionTests : Play
 	public void ModuleInformationShowsNamesInViewAndOpensOnlyNearPages()
 	{
 		LogIn("ann");
-		Do("key 2\nkey s\nwait 0.5\nkey x\nwait 1.1\nkey m");
+		Do("key 2\nkey s\nwait 12.5\nkey x\nwait 1.1\nkey m");
 		Assert.Contains("Box \"S6 Truss\"", Screen);
 		Assert.DoesNotContain("The fourth starboard truss segment", Screen);
 		Assert.Contains("The airlock is the primary path", Screen);

@@ -25,7 +25,13 @@ public abstract class Play : IDisposable
 		File.Delete(prefs);
 	}
 
-	protected static void Start(string scene) => Program.Start(scene);
+	// Starts a scene and, in a mission, lets its briefing play out.
+	protected static void Start(string scene)
+	{
+		Program.Start(scene);
+		LevelInfo info = Player.GetComponent<LevelInfo>();
+		while (info != null && ((dynamic)info.GetStateObject()).IsBriefingActive()) Engine.Frame();
+	}
 	protected static void Do(string commands)
 	{
 		foreach (string line in commands.Split('\n')) Program.Run(line);

@@ -7,7 +7,7 @@ public class Spacewalk1Tests : Play
 	public void MoveToS5MeasureAndBoltTheTruss()
 	{
 		LogIn("ann");
-		Do("key 1\nkey s\nwait 0.5\nkey x\nkey t\nhold w 6.5\nkey z");
+		Do("key 1\nkey s\nwait 6.5\nkey x\nkey t\nhold w 6.5\nkey z");
 		State1 state = Player.GetComponent<State1>();
 		Assert.True(state.GetObjective1Complete());
 		Do("key space\nhold d 3.12\nkey z\nkey space");

@@ -8,7 +8,7 @@ public class Spacewalk2Tests : Play
 	public void FreeBothRestraintsAndTheDebriefingScoresIt()
 	{
 		LogIn("ann");
-		Do("key 2\nkey s\nwait 0.5\nkey escape\nkey o\nkey c");
+		Do("key 2\nkey s\nwait 12.5\nkey escape\nkey o\nkey c");
 		Assert.Equal("Station_2", Engine.LoadedScene);
 		Do("key x\nhold w 6.5\nkey z\nkey space\nkey t");
 		Assert.True(Player.GetComponent<State2>().GetObjective1Complete());

@@ -7,7 +7,7 @@ public class Spacewalk4Tests : Play
 	public void RideTheArmThenCuffAndSewTheTornArray()
 	{
 		LogIn("ann");
-		Do("key 4\nkey s\nwait 0.5\nkey x\nhold w 5\nkey z\nwait 20");
+		Do("key 4\nkey s\nwait 18.5\nkey x\nhold w 5\nkey z\nwait 20");
 		State4 state = Player.GetComponent<State4>();
 		Assert.True(state.GetObjective1Complete());
 		Assert.True(GameObject.Find("DangerZone").active);

@@ -286,7 +286,6 @@ public static class Scenes
 		Modules("p1Info");
 		Multimeter meter = cam.GetComponent<Multimeter>();
 		meter.layer_mask = 1 << Reachable;
-		meter.enabled = false;
 		Zone("AntennaLocation", typeof(AntennaLocation), 0, 0, 7, 8, 6, 4);
 		GameObject box = Obj("switch_box1_w_ant1b", 0, 0, 10);
 		Box(box, 1.5f, 1.5f, 0.5f).gameObject.layer = Reachable;

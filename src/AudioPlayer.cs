@@ -17,7 +17,7 @@ public class AudioPlayer : MonoBehaviour
 	public AudioClip sCapcom8;
 	public string cCapcom8 = "Press the ESC key for help.";
 	
-	private float t = Time.time;
+	private float t;
 	private bool ShowCaptions = false;
 	private string cMsg = "";
 	private bool cOn = false;

@@ -72,7 +72,7 @@ public class AudioPlayer2 : MonoBehaviour {
 	/// <summary>
 	/// Time of the last playback start, used both to delay queued clips and to time captions.
 	/// </summary>
-	private float t = Time.time;
+	private float t;
 	private object ShowCaptions;
 	private string cMsg = "";
 	private bool cOn = false;

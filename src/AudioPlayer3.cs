@@ -72,7 +72,7 @@ public class AudioPlayer3 : MonoBehaviour
 	/// <summary>
 	/// Start time of the current clip, used to time the caption and queued clips.
 	/// </summary>
-	private float t = Time.time;
+	private float t;
 
 	private object ShowCaptions;
 	

@@ -35,12 +35,14 @@ public class AudioPlayer5 : MonoBehaviour, UnityScript.Scripting.IEvaluationDoma
 	public string cCapcom100 = "Press Z to stabilize yourself, then use your minimap to find your way back.";
 	
 	public AudioClip sCapcom58;
+	
+	public string cCapcom58 = "Astronaut, it looks like the solar array took some damage as it unfurled.";
 
 	/// <summary>
 	/// Start time of the current clip, used both to time the caption and to delay queued calls.
 	/// </summary>
 	[System.NonSerialized]
-	private float t = Time.time;
+	private float t;
 	
 	[System.NonSerialized]
 	private bool ShowCaptions = false;

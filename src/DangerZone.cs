@@ -33,12 +33,12 @@ public class DangerZone : MonoBehaviour
 	
 	public virtual void OnTriggerEnter(object playerCollider)
 	{
-		WarnPlayer();
+		if (object.Equals(playerCollider, this.playerCollider)) WarnPlayer();
 	}
 	
 	public virtual void OnTriggerStay(object playerCollider)
 	{
-		DamagePlayer();
+		if (object.Equals(playerCollider, this.playerCollider)) DamagePlayer();
 	}
 	
 	public virtual void WarnPlayer()

@@ -76,6 +76,7 @@ public class Inventory5  : MonoBehaviour
 		this.length = Boo.Lang.Runtime.RuntimeServices.GetProperty(this.toolset, "Length");
 		this.guiSkin = Resources.Load("StationSkin");
 		this.mm = (Multimeter)gameObject.GetComponent(typeof(Multimeter));
+		this.mm.enabled = Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.GetActiveToolName(), "Multimeter");
 	}
 
 	[Boo.Lang.DuckTyped()]

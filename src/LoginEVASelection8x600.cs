@@ -360,6 +360,8 @@ public class LoginEVASelection8x600 : MonoBehaviour {
 					Application.LoadLevel("Station_4");
 				break;
 			}
+			// Past the wait this runs outside OnGUI, where GUI calls are not allowed.
+			yield break;
 		}
 		
 		GUI.Label( new Rect(700-BUTTON_WIDTH+37, 25+BUTTON_HEIGHT+PAD+420+PAD, BUTTON_WIDTH, BUTTON_HEIGHT), "_");

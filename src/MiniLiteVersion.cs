@@ -568,10 +568,9 @@ public class AudioPlayer4 : MonoBehaviour {
     public string cCapcom85 = "";
 
    /// <summary>
-   /// Time.time is read in a field initializer, at construction rather than during play. t only
-   /// becomes meaningful after the first Play.
+   /// Start time of the current clip; t only becomes meaningful after the first Play.
    /// </summary>
-   private float t = Time.time;
+   private float t;
 
    private bool ShowCaptions = false;
    private string cMsg = "";

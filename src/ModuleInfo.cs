@@ -176,6 +176,8 @@ public void OnGUI () {
 			if((bool)curModule["far"]) {
 				//access position on screen
 				Vector3 loc = camera.WorldToScreenPoint(((GameObject)curModule["object"]).transform.position);
+				// A module behind the camera has no place on screen.
+				if(loc.z < 0) continue;
 				//title
 				int titleLoc = 23;
 				// The title width is estimated at 8 pixels per character, so "P1 Truss" (8
@@ -215,7 +217,7 @@ public void OnGUI () {
 public void Update() {
 	// GetButtonUp fires only on the frame the button is released, so holding the key opens the
 	// page once.
-	if(Input.GetButtonUp("LaunchBrowser")) {
+	if(isEnabled && Input.GetButtonUp("LaunchBrowser")) {
 		foreach(Hashtable curModule in index) {
 			// Every module flagged near opens its page, so overlapping near ranges open several
 			// pages from one key release.

@@ -44,11 +44,6 @@ public class Switches  : MonoBehaviour
 		{
 			this.target -= this.target % 5;
 		}
-		// Each used switch gives at least 5, so the target must be at least 5 per switch.
-		if (this.target < 5 * this.num_switches)
-		{
-			this.target = 5 * this.num_switches;
-		}
 		// Clamped to 2 through the number of named switch objects, which is 5.
 		if (this.num_switches < 2)
 		{
@@ -57,6 +52,11 @@ public class Switches  : MonoBehaviour
 		if (this.num_switches > this.names.length)
 		{
 			this.num_switches = this.names.length;
+		}
+		// Each used switch gives at least 5, so the target must be at least 5 per switch.
+		if (this.target < 5 * this.num_switches)
+		{
+			this.target = 5 * this.num_switches;
 		}
 		this.InitializeSwitches(this.GenerateSolution());
 		if (this.debug)
@@ -100,6 +100,8 @@ public class Switches  : MonoBehaviour
 	public virtual void InitializeSwitches(object solution)
 	{
 		int target_item;
+		// Every switch starts off, so nothing is measured.
+		this.current_voltage = 0;
 		UnityScript.Lang.Array nums = new UnityScript.Lang.Array();
 		int i;
 		for (i = 0; i < this.num_switches; i++)
@@ -116,9 +118,8 @@ public class Switches  : MonoBehaviour
 			temp_Info.Add("value", Boo.Lang.Runtime.RuntimeServices.GetSlice(solution, string.Empty, new [] {nums[target_item]}));
 			temp_Info.Add("animations", GameObject.Find((string)this.names[i]).GetComponent(typeof(Animation)));
 			this.switches[i] = temp_Info;
-			// "used" marks answer switches only when debug is on; it is used only by
-			// PrintSolution.
-			if (this.debug && Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", nums[(int)target_item], this.answer_switches)))
+			// "used" marks answer switches; it is used only by PrintSolution.
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", nums[(int)target_item], this.answer_switches)))
 			{
 				Boo.Lang.Runtime.RuntimeServices.SetSlice(this.switches[i], string.Empty, new [] {((object)("used")), ((object)(true))});
 			}
@@ -199,7 +200,7 @@ public class Switches  : MonoBehaviour
 		{
 			this.ToggleSwitch(5);
 		}
-		// Key 6 rebuilds the puzzle but does not reset current_voltage or the switch "on" states.
+		// Key 6 rebuilds the puzzle, its switches all off and the voltage back at 0.
 		if (Input.GetKeyUp("6"))
 		{
 			this.InitializeSwitches(this.GenerateSolution());

@@ -36,14 +36,15 @@ public class User : MonoBehaviour { // Authentication for users.
 	
 	public bool UsernameExists(object n) { // Check if a specified user already exists on this system.
 		// The bare name is the marker key for a known user; its stored value is the empty string.
-		return PlayerPrefs.HasKey((string)n);
+		// A name with a dot is another key, never a user.
+		return !((string)n).Contains(".") && PlayerPrefs.HasKey((string)n);
 	}
 	
 	public void Authenticate(object n) { // Attempt to login.
 		if(UsernameExists(n)) { // If the user is already known to the system.
 			PlayerPrefs.SetString(".username", (string)n); // The current user is this guy.
 			username = n; // So let's assign the variable.
-		} else if(!((string)n).Contains(".")) { // Verify that the user name doesn't have any weird characters.
+		} else if(!((string)n).Contains(".") && !object.Equals(n, "")) { // Verify that the user name doesn't have any weird characters, and isn't empty.
 			PlayerPrefs.SetString((string)n, ""); // Record that they're in the system.
 			PlayerPrefs.SetString(".username", (string)n); // And they're the current user.
 			username = n; // Again, store it in a local variable.

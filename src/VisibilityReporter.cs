@@ -22,9 +22,10 @@ public class VisibilityReporter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any trigger sets this, not only the player's collider.
+	/// Only the player's collider sets this.
 	/// </summary>
 	public void OnTriggerEnter(object playerCollider) {
+		if(!object.Equals(playerCollider, this.playerCollider)) return;
 		inside = true;
 		// Near needs both in range and on screen; the same check runs in OnBecameVisible for the
 		// other order.
@@ -50,6 +51,7 @@ public class VisibilityReporter : MonoBehaviour {
 	}
 	
 	public void OnTriggerExit(object playerCollider) {
+		if(!object.Equals(playerCollider, this.playerCollider)) return;
 		inside = false;
 		// Far is left to the next raycast, which may clear it once a second.
 		moduleInfo.SetNear(this.name, false);

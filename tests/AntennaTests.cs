@@ -8,6 +8,9 @@ public class AntennaTests : Play
 	public void FindTheAntennaAndSetTheSwitchBoxToItsTarget()
 	{
 		Start("Station_5");
+		Assert.DoesNotContain("(26 155 50 20)", Screen);
+		Player.GetComponent<AudioPlayer5>().Play("Capcom58");
+		Assert.Equal(1, Times("[audio] Capcom58"));
 		Do("hold w 5\nkey z\nkey t\nwait 1.1");
 		State5 state = Player.GetComponent<State5>();
 		Assert.True(state.GetObjective1Complete());
@@ -82,5 +85,7 @@ public class AntennaTests : Play
 		for (int n = 1; n <= 5; n++) if (!on.Contains(n)) box.ToggleSwitch(n);
 		Do("wait 1.1");
 		Assert.Contains("(26 155 50 20) [colour 1 0 0]", Screen);
+		Do("key 6\nwait 1.1");
+		Assert.Contains("Label \"0\" (26 155 50 20) [colour 1 1 0]", Screen);
 	}
 }

@@ -138,6 +138,16 @@ public class MissionTests : Play
 		Assert.Contains("The airlock is the primary path", Screen);
 		Assert.Equal(1, Times("[browser] opens http://www.nasa.gov/mission_pages/station/structure/elements/quest.html"));
 		Assert.Equal(1, Heard.Split('\n').Count(l => l.StartsWith("[browser]")));
+		GameObject debris = new GameObject("Debris");
+		debris.AddComponent<Rigidbody>();
+		debris.AddComponent<BoxCollider>();
+		debris.transform.position = GameObject.Find("s6Info").transform.position;
+		Do("wait 0.1");
+		Assert.DoesNotContain("The fourth starboard truss segment", Screen);
+		Do("mouse 180 0");
+		Player.GetComponent<ModuleInfo>().SetFar("s6Info", true);
+		Do("wait 0.1");
+		Assert.DoesNotContain("S6 Truss", Screen);
 		Do("key escape\nkey d\nkey c\nwait 1.1");
 		Assert.DoesNotContain("Quest Joint Airlock", Screen);
 		Assert.DoesNotContain("S6 Truss", Screen);

@@ -47,8 +47,16 @@ public class Spacewalk4Tests : Play
 	{
 		Start("Station_4");
 		On<ArmDebark>("ArmDebark").dangerzone.active = true;
-		Player.transform.position = new Vector3(1.5f, 0, 36.95f);
+		GameObject debris = new GameObject("Debris");
+		debris.AddComponent<Rigidbody>();
+		debris.AddComponent<BoxCollider>();
+		debris.transform.position = new Vector3(1.5f, 0, 38);
 		OxygenSupply oxygen = Player.GetComponent<OxygenSupply>();
+		float outside = oxygen.GetRemainingOxygen();
+		Do("wait 1");
+		Assert.True(outside - oxygen.GetRemainingOxygen() < 0.01f);
+		Assert.Equal(0, Times("[audio] Capcom73"));
+		Player.transform.position = new Vector3(1.5f, 0, 36.95f);
 		Do("hold w 0.5\nkey z");
 		float inside = oxygen.GetRemainingOxygen();
 		Do("wait 1");

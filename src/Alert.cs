@@ -28,7 +28,7 @@ public class Alert  : MonoBehaviour
 
 	public Alert() {
 		this.duration = 3;
-		this.alertColor = new Color(((float)1), ((float)0), ((float)0), ((float)1));
+		this.alertColor = new Color(1, 0, 0, 1);
 		this.msg = string.Empty;
 		this.t = 0;
 		this.on = false;

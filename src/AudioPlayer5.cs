@@ -62,7 +62,7 @@ public class AudioPlayer5 : MonoBehaviour, UnityScript.Scripting.IEvaluationDoma
 	public virtual void Start()
 	{
 		guiSkin = Resources.Load("StationSkin");
-		ShowCaptions = (bool) (((User) gameObject.GetComponent("User")).GetClosedCaptions());
+		ShowCaptions = ((User) gameObject.GetComponent("User")).GetClosedCaptions();
 	}
 	
 	public virtual void Play(object n)

@@ -9,7 +9,7 @@ using UnityEngine;
 public class DangerZone : MonoBehaviour
 {
 	[System.NonSerialized]
-	private object mainCamera;
+	private GameObject mainCamera;
 	
 	[System.NonSerialized]
 	private Collider playerCollider;
@@ -26,9 +26,9 @@ public class DangerZone : MonoBehaviour
 	public virtual void Start()
 	{
 		mainCamera = GameObject.Find("Main Camera");
-		playerCollider = (Collider) ((((GameObject) mainCamera).GetComponent(typeof(Collider))));
-		audioPlayer = (AudioPlayer4) ((((GameObject) mainCamera).GetComponent(typeof(AudioPlayer4))));
-		oxygen = (OxygenSupply) ((((GameObject) mainCamera).GetComponent("OxygenSupply")));
+		playerCollider = (Collider) mainCamera.GetComponent(typeof(Collider));
+		audioPlayer = (AudioPlayer4) mainCamera.GetComponent(typeof(AudioPlayer4));
+		oxygen = (OxygenSupply) mainCamera.GetComponent("OxygenSupply");
 	}
 	
 	public virtual void OnTriggerEnter(object playerCollider)
@@ -49,7 +49,7 @@ public class DangerZone : MonoBehaviour
 		{
 			audioPlayer.Play("Capcom73");
 		}
-		else if (!((GameObject) mainCamera).audio.isPlaying)
+		else if (!mainCamera.audio.isPlaying)
 		{
 			audioPlayer.Play("Capcom74");
 		}

@@ -32,15 +32,15 @@ public class GameOver3 : UnityEngine.MonoBehaviour
     guiColorDim = new UnityEngine.Color(0.6f, 0.6f, 0.6f, 1.0f);
     guiColorAttn = new UnityEngine.Color(1.0f, 0.0f, 0.0f, 1.0f);
     guiSkin = UnityEngine.Resources.Load("StationSkin");
-    UnityEngine.GameObject mainCamera = ((UnityEngine.GameObject) (UnityEngine.GameObject.Find("Main Camera")));
-    user = ((User) (mainCamera.GetComponent(typeof(User))));
+    UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Main Camera");
+    user = (User) mainCamera.GetComponent(typeof(User));
     UnityEngine.Debug.Log(RuntimeServices.InvokeBinaryOperator("op_Addition",
-                                                                (object) "Loaded the User ",
-                                                                (object) user.Username()));
-    info = ((LevelInfo) (mainCamera.GetComponent(typeof(LevelInfo))));
+                                                                "Loaded the User ",
+                                                                user.Username()));
+    info = (LevelInfo) mainCamera.GetComponent(typeof(LevelInfo));
     // State3 is looked up by string name here but by type elsewhere; both have to resolve to the
     // same component on the main camera.
-    stats = ((State3) (mainCamera.GetComponent("State3")));
+    stats = (State3) mainCamera.GetComponent("State3");
     // The score is worked out once, here, and handed to UpdateStats; any later change to stats
     // does not reach the saved user record.
     float score = CalcScore();
@@ -51,14 +51,13 @@ public class GameOver3 : UnityEngine.MonoBehaviour
 	
 	public void  OnGUI ()
 {
-    UnityEngine.GUI.skin = ((UnityEngine.GUISkin) (Boo.Lang.Runtime.RuntimeServices.Coerce(guiSkin, typeof(UnityEngine.GUISkin))));
+    UnityEngine.GUI.skin = (UnityEngine.GUISkin) Boo.Lang.Runtime.RuntimeServices.Coerce(guiSkin, typeof(UnityEngine.GUISkin));
     UnityEngine.GUI.Box(new UnityEngine.Rect(20, 20, (UnityEngine.Screen.width - 40), (UnityEngine.Screen.height - 40)),
                         string.Empty);
     // The group is centred on the screen, so every Rect inside it is relative to a 720 by 520 area
     // and not to the screen.
-    UnityEngine.GUI.BeginGroup(new UnityEngine.Rect((((int) (UnityEngine.Screen.width)) / 2) - (((int) (GROUP_WIDTH)) / 2),
-                                                    (((int) (UnityEngine.Screen.height)) / 2) -
-                                                    (((int) (GROUP_HEIGHT)) / 2), GROUP_WIDTH, GROUP_HEIGHT));
+    UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - GROUP_WIDTH / 2,
+                                                    UnityEngine.Screen.height / 2 - GROUP_HEIGHT / 2, GROUP_WIDTH, GROUP_HEIGHT));
     ShowUserStats();
     ShowMissionStats();
     //close button

@@ -23,14 +23,14 @@ public class InertialMovementWO2 : MonoBehaviour
     public void FixedUpdate() {
         // Thrust is scaled by frame time and speed; Horizontal and Vertical drive x and z, and E
         // and Q drive y up and down.
-        x = (Input.GetAxis("Horizontal")) * Time.deltaTime * speed;
-        z = (Input.GetAxis("Vertical")) * Time.deltaTime * speed;
+        x = Input.GetAxis("Horizontal") * Time.deltaTime * speed;
+        z = Input.GetAxis("Vertical") * Time.deltaTime * speed;
         
         if (Input.GetKey("e"))
             y = Time.deltaTime * speed;
             
         else if (Input.GetKey ("q"))
-            y = (Time.deltaTime * speed) * (1.0f*-1);
+            y = -(Time.deltaTime * speed);
             
         else
             y = 0;

@@ -14,15 +14,15 @@ public class Interaction3 : UnityEngine.MonoBehaviour
     public float reach = 5;
 
     //variables for setting names of tools within mission 3
-    private string GREASEGUN = ("Capcom49");
-    private string RATCHET = ("Capcom50");
-    private string HAMMER = ("Capcom51");
-    private string WRENCH = ("Capcom52");
-    private string HELMET = ("Capcom53");
-    private string TETHER = ("Capcom54");
-    private string IRCAMERA = ("Capcom55");
-    private string PGT = ("Capcom56");
-    private string RULER = ("Capcom57");
+    private string GREASEGUN = "Capcom49";
+    private string RATCHET = "Capcom50";
+    private string HAMMER = "Capcom51";
+    private string WRENCH = "Capcom52";
+    private string HELMET = "Capcom53";
+    private string TETHER = "Capcom54";
+    private string IRCAMERA = "Capcom55";
+    private string PGT = "Capcom56";
+    private string RULER = "Capcom57";
 
     // variables for accessing external scripts
     private UnityEngine.GameObject mainCamera;
@@ -34,11 +34,11 @@ public class Interaction3 : UnityEngine.MonoBehaviour
 public void Start()
 {
     // Find the parts of the game we need so we can call their functions later
-    mainCamera = ((UnityEngine.GameObject) (UnityEngine.GameObject.Find("Main Camera")));
-    state = ((State3) (mainCamera.GetComponent(typeof(State3))));
-    inventory = ((Inventory3) (mainCamera.GetComponent(typeof(Inventory3))));
-    alert = ((Alert) (mainCamera.GetComponent(typeof(Alert))));
-    audioPlayer = ((AudioPlayer3) (mainCamera.GetComponent(typeof(AudioPlayer3))));
+    mainCamera = UnityEngine.GameObject.Find("Main Camera");
+    state = (State3) mainCamera.GetComponent(typeof(State3));
+    inventory = (Inventory3) mainCamera.GetComponent(typeof(Inventory3));
+    alert = (Alert) mainCamera.GetComponent(typeof(Alert));
+    audioPlayer = (AudioPlayer3) mainCamera.GetComponent(typeof(AudioPlayer3));
 }
 
 
@@ -48,16 +48,16 @@ public void Start()
 {
     UnityEngine.Vector3 forwardInteract = transform.TransformDirection(UnityEngine.Vector3.forward);
     UnityEngine.Debug.DrawRay(transform.position, (forwardInteract * reach), UnityEngine.Color.white);
-    if (((UnityEngine.Input.GetKeyDown("return") || UnityEngine.Input.GetKeyDown("space")) || UnityEngine.Input.GetMouseButtonUp(0)))
+    if (UnityEngine.Input.GetKeyDown("return") || UnityEngine.Input.GetKeyDown("space") || UnityEngine.Input.GetMouseButtonUp(0))
     {
         UnityEngine.Vector3 forwardInteract2 = transform.TransformDirection(UnityEngine.Vector3.forward);
         UnityEngine.RaycastHit interactHit;
         interactHit = new UnityEngine.RaycastHit();
         // The ray is limited to reach and to layerMask; only objects on those layers can be
         // collected.
-        if (UnityEngine.Physics.Raycast(transform.position, forwardInteract2, out interactHit, reach, (int) (layerMask)))
+        if (UnityEngine.Physics.Raycast(transform.position, forwardInteract2, out interactHit, reach, layerMask))
         {
-            UnityEngine.GameObject victim = ((UnityEngine.GameObject)(((UnityEngine.Component)(interactHit.transform)).gameObject));
+            UnityEngine.GameObject victim = interactHit.transform.gameObject;
             HandleInteraction(victim);
         }
     }

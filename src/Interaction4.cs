@@ -44,10 +44,10 @@ public class Interaction4 : MonoBehaviour
 	public virtual void Start()
 	{
 		mainCamera = GameObject.Find("Main Camera");
-		state = (State4) ((mainCamera.GetComponent(typeof(State4))));
-		inventory = (Inventory4) ((mainCamera.GetComponent(typeof(Inventory4))));
-		audioPlayer = (AudioPlayer4) ((mainCamera.GetComponent(typeof(AudioPlayer4))));
-		panelState = (ArrayState) ((GameObject.Find("Cut_solar_5b").GetComponent("ArrayState")));
+		state = (State4) mainCamera.GetComponent(typeof(State4));
+		inventory = (Inventory4) mainCamera.GetComponent(typeof(Inventory4));
+		audioPlayer = (AudioPlayer4) mainCamera.GetComponent(typeof(AudioPlayer4));
+		panelState = (ArrayState) GameObject.Find("Cut_solar_5b").GetComponent("ArrayState");
 	}
 	
 	public virtual void Update()

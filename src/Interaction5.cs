@@ -56,7 +56,7 @@ public class Interaction5 : MonoBehaviour
 		state = (State5) mainCamera.GetComponent(typeof(State5));
 		inventory = (Inventory5) mainCamera.GetComponent(typeof(Inventory5));
 		audioPlayer = (AudioPlayer5) mainCamera.GetComponent(typeof(AudioPlayer5));
-		switches = (Switches) (GameObject.Find(switchbox).GetComponent(typeof(Switches)));
+		switches = (Switches) GameObject.Find(switchbox).GetComponent(typeof(Switches));
 	}
 	
 	public virtual void Update()

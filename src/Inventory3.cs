@@ -30,19 +30,17 @@ public class Inventory3 : UnityEngine.MonoBehaviour
 {
     //HUD icons and reticles are coming through via the editor. This is intended to be used for tool images/status
     //   AND for keeping track of where in the toolset we are via the index. This is the inventory. 
-    object t1 = new Hash();
-    ((Hash) (t1)).Add("name", string.Empty);
-    ((Hash) (t1)).Add("icon", t1Icon);
-    ((Hash) (t1)).Add("reticle", t1reticle);
+    Hash t1 = new Hash();
+    t1.Add("name", string.Empty);
+    t1.Add("icon", t1Icon);
+    t1.Add("reticle", t1reticle);
     // The toolset holds only one entry, so the index is always 0 and NextTool wraps back onto the
     // same tool.
-    toolset = new Hash[] {
-                                   ((Hash) (t1))
-                               };
+    toolset = new Hash[] { t1 };
     index = 0;
     // length must be read after the toolset is assigned; NextTool takes the index modulo it, and
     // that needs it to be nonzero.
-    length = ((int) (RuntimeServices.GetProperty(toolset, "Length")));
+    length = (int) RuntimeServices.GetProperty(toolset, "Length");
     guiSkin = UnityEngine.Resources.Load("StationSkin");
 }
 
@@ -52,22 +50,22 @@ public object GetActiveToolName()
 {
     // The toolset is looked up by field name through the runtime; renaming the field breaks all
     // three getters.
-    return ((object) (RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "toolset", new object[] { index }), string.Empty,
-                                               new object[] { "name" })));
+    return RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "toolset", new object[] { index }), string.Empty,
+                                    new object[] { "name" });
 }
 
 [Boo.Lang.DuckTypedAttribute]
 public object GetActiveToolIcon()
 {
-    return ((object) (RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "toolset", new object[] { index }), string.Empty,
-                                               new object[] { "icon" })));
+    return RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "toolset", new object[] { index }), string.Empty,
+                                    new object[] { "icon" });
 }
 
 [Boo.Lang.DuckTypedAttribute]
 public object GetActiveToolReticle()
 {
-    return ((object) (RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "toolset", new object[] { index }), string.Empty,
-                                               new object[] { "reticle" })));
+    return RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "toolset", new object[] { index }), string.Empty,
+                                    new object[] { "reticle" });
 }
 
 public int GetActiveToolIndex()
@@ -115,40 +113,32 @@ public void  NextTool ()
         string toolName = (string) toolEnumerator.Current;
             // Row i is drawn (iconH + 5) = 55 px above the last one, so slot 2 draws its icon at y
             // = 500 - 110 = 390.
-            i = ((int) (RuntimeServices.GetSlice(collectedTools[toolName], string.Empty, new object[] { 2 })));
+            i = (int) RuntimeServices.GetSlice(collectedTools[toolName], string.Empty, new object[] { 2 });
             UnityScript.Lang.UnityRuntimeServices.Update(toolEnumerator, toolName);
-            UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(((float) (725)),
-                                                                                                                           ((float) (500 - (i*(iconH + 5)))),(float) (iconW), (float) (iconH)), RuntimeServices.GetSlice(collectedTools[toolName], string.Empty,
-                                                                                                                                                                                                         new object[] { 0 })}, typeof(UnityEngine.MonoBehaviour));
+            UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(725, 500 - i*(iconH + 5), iconW, iconH),
+                                                         RuntimeServices.GetSlice(collectedTools[toolName], string.Empty, new object[] { 0 })}, typeof(UnityEngine.MonoBehaviour));
             UnityScript.Lang.UnityRuntimeServices.Update(toolEnumerator, toolName);
             // A count is shown only from two upward, drawn in yellow; afterwards the colour is set
             // back to white so later GUI calls draw normally.
-            if (((bool) (RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetSlice(
-                                                                                                         collectedTools[
-                                                                                                             toolName], string.Empty,
-                                                                                                         new object[] { 1 }), 1)))) {
-                UnityEngine.GUI.color = new UnityEngine.Color(((float) (1)), ((float) (1)), ((float) (0)),
-                                                              ((float) (1)));
-                UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(((float) (760)),
-                                                                                                                               ((float) (525 - (i*(iconH + 5)))),(float) (iconW), (float) (iconH)),
+            if ((bool) RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetSlice(collectedTools[toolName], string.Empty,
+                                                                                                       new object[] { 1 }), 1)) {
+                UnityEngine.GUI.color = new UnityEngine.Color(1, 1, 0, 1);
+                UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(760, 525 - i*(iconH + 5), iconW, iconH),
                                                                                                                RuntimeServices.InvokeBinaryOperator("op_Addition", "x",
                                                                                                                                                     RuntimeServices.GetSlice(
                                                                                                                                                         collectedTools[toolName], string.Empty,
                                                                                                                                                         new object[] { 1 })), "heading"}, typeof(UnityEngine.MonoBehaviour));
                 UnityScript.Lang.UnityRuntimeServices.Update(toolEnumerator, toolName);
-                UnityEngine.GUI.color = new UnityEngine.Color(((float) (1)), ((float) (1)), ((float) (1)),
-                                                              ((float) (1)));
+                UnityEngine.GUI.color = new UnityEngine.Color(1, 1, 1, 1);
             }
-            UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(((float) (615)),
-                                                                                                                           ((float) (515 - (i*(iconH + 5)))), ((float) (100)),(float) (25)), toolName, "raLabel"}, typeof(UnityEngine.MonoBehaviour));
+            UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(615, 515 - i*(iconH + 5), 100, 25), toolName, "raLabel"}, typeof(UnityEngine.MonoBehaviour));
             UnityScript.Lang.UnityRuntimeServices.Update(toolEnumerator, toolName);
         };
         // The background box grows with the number of distinct tools. With 3 tools it starts at y
         // = 545 - 165 = 380 and is 180 high.
-        if ((collectedToolsOrder > 0)) {
-            UnityEngine.GUI.Box(new UnityEngine.Rect(((float) (720)),
-                                                     ((float) (545 - ((iconH + 5)*collectedToolsOrder))),(float) (60), (float) (((iconH +
- 5)*collectedToolsOrder) + 15)), string.Empty);
+        if (collectedToolsOrder > 0) {
+            UnityEngine.GUI.Box(new UnityEngine.Rect(720, 545 - (iconH + 5)*collectedToolsOrder, 60, (iconH + 5)*collectedToolsOrder + 15),
+                                string.Empty);
         }
     }
 
@@ -162,18 +152,16 @@ public void  Update ()
 public void  OnGUI ()
 {
     if (showGUI) {
-        UnityEngine.GUI.skin = ((UnityEngine.GUISkin) (Boo.Lang.Runtime.RuntimeServices.Coerce(guiSkin, typeof(UnityEngine.GUISkin))));
+        UnityEngine.GUI.skin = (UnityEngine.GUISkin) Boo.Lang.Runtime.RuntimeServices.Coerce(guiSkin, typeof(UnityEngine.GUISkin));
         //These are the HUD icons for the player's current tool
-        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(((float) (16)), ((float) (64)),(float) (100), (float) (25)),
-                          GetActiveToolName(
-                              )}, typeof(UnityEngine.MonoBehaviour));
-        UnityEngine.GUI.Box(new UnityEngine.Rect(((float) (16)), ((float) (90)),(float) (iconW), (float) (iconH)), string.Empty);
+        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(16, 64, 100, 25),
+                          GetActiveToolName()}, typeof(UnityEngine.MonoBehaviour));
+        UnityEngine.GUI.Box(new UnityEngine.Rect(16, 90, iconW, iconH), string.Empty);
         //The icon and reticle of the active tool are displayed here
-        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(((float) ((16 + 2))), ((float) (90)),(float) (iconW),
-                                                                                                                           (float) (iconH)), GetActiveToolIcon()}, typeof(UnityEngine.MonoBehaviour));
+        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(16 + 2, 90, iconW, iconH), GetActiveToolIcon()}, typeof(UnityEngine.MonoBehaviour));
         // The reticle is centred on the screen and nudged 3 px to the right.
-        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(((float) ((UnityEngine.Screen.width/2 - retW/2 + 3))),
-                                                                                                                           ((float) ((UnityEngine.Screen.height/2 - retH/2))),(float) (retW), (float) (retH)), GetActiveToolReticle()}, typeof(UnityEngine.MonoBehaviour));
+        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[]{new UnityEngine.Rect(UnityEngine.Screen.width/2 - retW/2 + 3, UnityEngine.Screen.height/2 - retH/2, retW, retH),
+                                                                                   GetActiveToolReticle()}, typeof(UnityEngine.MonoBehaviour));
         //display the collected tools and how many of each were collected
         DisplayCollectedTools();
     }

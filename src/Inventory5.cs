@@ -82,19 +82,19 @@ public class Inventory5  : MonoBehaviour
 	[Boo.Lang.DuckTyped()]
 	public virtual object GetActiveToolName()
 	{
-		return Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "toolset", new [] {this.index}), string.Empty, new [] {((object)("name"))});
+		return Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "toolset", new [] {this.index}), string.Empty, new object[] {"name"});
 	}
 
 	[Boo.Lang.DuckTyped()]
 	public virtual object GetActiveToolIcon()
 	{
-		return Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "toolset", new [] {this.index}), string.Empty, new [] {((object)("icon"))});
+		return Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "toolset", new [] {this.index}), string.Empty, new object[] {"icon"});
 	}
 
 	[Boo.Lang.DuckTyped()]
 	public virtual object GetActiveToolReticle()
 	{
-		return Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "toolset", new [] {this.index}), string.Empty, new [] {((object)("reticle"))});
+		return Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "toolset", new [] {this.index}), string.Empty, new object[] {"reticle"});
 	}
 
 	public virtual object GetActiveToolIndex()
@@ -105,7 +105,7 @@ public class Inventory5  : MonoBehaviour
 	public virtual void NextTool()
 	{
 		// Wraps around: with two tools, index goes 0, 1, 0, 1.
-		this.index = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Modulus", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.index, (object)((int)1)), this.length);
+		this.index = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Modulus", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.index, 1), this.length);
 	}
 
 	public virtual void Update()
@@ -136,11 +136,11 @@ public class Inventory5  : MonoBehaviour
 			// by default.
 			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.GetActiveToolName(), string.Empty))
 			{
-				GUI.Box(new Rect(16f, 90f, ((float)this.iconW), ((float)this.iconH)), string.Empty);
+				GUI.Box(new Rect(16f, 90f, this.iconW, this.iconH), string.Empty);
 			}
-			UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[] {new Rect(16 + 2f, 90f, ((float)this.iconW), ((float)this.iconH)), this.GetActiveToolIcon()}, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[] {new Rect(16 + 2f, 90f, this.iconW, this.iconH), this.GetActiveToolIcon()}, typeof(MonoBehaviour));
 			// The reticle is centred on screen, then nudged 3 pixels right.
-			UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[] {new Rect((float)(Screen.width / 2 - this.retW / 2 + 3), (float)(Screen.height / 2 - this.retH / 2), ((float)this.retW), ((float)this.retH)), this.GetActiveToolReticle()}, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[] {new Rect(Screen.width / 2 - this.retW / 2 + 3, Screen.height / 2 - this.retH / 2, this.retW, this.retH), this.GetActiveToolReticle()}, typeof(MonoBehaviour));
 		}
 	}
 

@@ -234,9 +234,9 @@ public class ToolState : MonoBehaviour {
 		Vector3 randLoc = t.position;
 
 		// Randomize in zone parameters
-		randLoc.x += Random.Range(t.lossyScale.x * -1 / 2, t.lossyScale.x / 2);
-		randLoc.y += Random.Range(t.lossyScale.y * -1 / 2, t.lossyScale.y / 2);
-		randLoc.z += Random.Range(t.lossyScale.z * -1 / 2, t.lossyScale.z / 2);
+		randLoc.x += Random.Range(-t.lossyScale.x / 2, t.lossyScale.x / 2);
+		randLoc.y += Random.Range(-t.lossyScale.y / 2, t.lossyScale.y / 2);
+		randLoc.z += Random.Range(-t.lossyScale.z / 2, t.lossyScale.z / 2);
 		
 		return randLoc;
 	}
@@ -259,10 +259,10 @@ public class ToolState : MonoBehaviour {
 				rigidbody.centerOfMass = new Vector3(0, 1.2f, 0);
 				break;
 			case "Ggun":
-				rigidbody.centerOfMass = new Vector3(0, 0, 0.8f * -1);
+				rigidbody.centerOfMass = new Vector3(0, 0, -0.8f);
 				break;
 			case "hammer":
-				rigidbody.centerOfMass = new Vector3(0, 0, 0.5f * -1);
+				rigidbody.centerOfMass = new Vector3(0, 0, -0.5f);
 				break;
 			case "helmet":
 				rigidbody.centerOfMass = new Vector3(0, 0, 0);
@@ -274,7 +274,7 @@ public class ToolState : MonoBehaviour {
 				rigidbody.centerOfMass = new Vector3(0, 0, 0);
 				break;
 			case "ratchet":
-				rigidbody.centerOfMass = new Vector3(0, 0, 0.3f * -1);
+				rigidbody.centerOfMass = new Vector3(0, 0, -0.3f);
 				break;
 			case "tether":
 				rigidbody.centerOfMass = new Vector3(0, 0, 0);

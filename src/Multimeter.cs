@@ -66,17 +66,17 @@ public class Multimeter  : MonoBehaviour
 	private bool show_GUI;
 
 	public Multimeter() {
-		this.reach = ((float)5);
+		this.reach = 5;
 		this.measurement_infrequency = 1;
 		this.switch_box_name = "switch_box1_w_ant1b";
 		this.next_measurement = 0f;
 		this.target_voltage = 0;
 		this.measured_voltage = 0;
 		this.returned_voltage = 0;
-		this.gui_color = new Color(((float)1), ((float)1), ((float)1), ((float)1));
-		this.target_voltage_color = new Color(((float)0), ((float)1), ((float)0), ((float)1));
-		this.under_voltage_color = new Color(((float)1), ((float)1), ((float)0), ((float)1));
-		this.over_voltage_color = new Color(((float)1), ((float)0), ((float)0), ((float)1));
+		this.gui_color = new Color(1, 1, 1, 1);
+		this.target_voltage_color = new Color(0, 1, 0, 1);
+		this.under_voltage_color = new Color(1, 1, 0, 1);
+		this.over_voltage_color = new Color(1, 0, 0, 1);
 		this.measured_voltage_color = this.gui_color;
 		this.x = 16;
 		this.y = 150;
@@ -109,7 +109,7 @@ public class Multimeter  : MonoBehaviour
 				{
 					// The Switches component is looked up once and then reused for every later
 					// reading.
-					if (!(((bool)this.switch_box)))
+					if (!this.switch_box)
 					{
 						this.switch_box = (Switches)obj.GetComponent(typeof(Switches));
 					}

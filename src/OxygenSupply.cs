@@ -17,16 +17,16 @@ public class OxygenSupply : MonoBehaviour
 		{
 			// energy is boxed, so the multiply is resolved at runtime; the result is unboxed back
 			// to float before storing.
-			o2 = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", (object) o2, RuntimeServices.InvokeBinaryOperator("op_Multiply", energy, (object) oxygenMoveCost)));
+			o2 = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", o2, RuntimeServices.InvokeBinaryOperator("op_Multiply", energy, oxygenMoveCost)));
 			// The rest cost is taken on every call, even when energy is zero.
 			o2 -= oxygenRestCost;
 			// The flag makes the quarter-tank warning fire once per level.
-			if ((double) o2 <= (double) quarterTank && !warnedAtQuarterTank)
+			if (o2 <= quarterTank && !warnedAtQuarterTank)
 			{
 				warnedAtQuarterTank = true;
 				UnityRuntimeServices.Invoke(state, "QuarterTankWarning", new object[0], typeof(MonoBehaviour));
 			}
-			if ((double) o2 <= (double) lowO2Threshold)
+			if (o2 <= lowO2Threshold)
 			{
 				// The first call at or below the threshold only blurs vision; the rescue check
 				// runs on a later call, so both never happen in the same call.
@@ -39,7 +39,7 @@ public class OxygenSupply : MonoBehaviour
 					}, typeof(MonoBehaviour));
 					graphics.StartCoroutine_Auto(graphics.BlurVision());
 				}
-				else if ((double) o2 <= (double) 0 && !rescued)
+				else if (o2 <= 0 && !rescued)
 				{
 					// rescued is set inside the coroutine's first step, which blocks further
 					// starts while the rescue waits.
@@ -53,7 +53,7 @@ public class OxygenSupply : MonoBehaviour
 	public float GetRemainingOxygen()
 	{
 		// o2 can go negative; callers get zero instead.
-		return ((double) o2 < (double) 0 ? 0 : o2);
+		return o2 < 0 ? 0 : o2;
 	}
 	private float o2BarColorChangeThreshold = 0.25f;
 	private float quarterTank;
@@ -77,7 +77,7 @@ public class OxygenSupply : MonoBehaviour
 		if (display)
 		{
 			GUI.skin = (GUISkin) guiSkin;
-			if ((double) o2 > (double) o2BarColorChangeThreshold && !(showDamage > 0))
+			if (o2 > o2BarColorChangeThreshold && !(showDamage > 0))
 			{
 				GUI.color = new Color(0, 1, 0, 1);
 			}

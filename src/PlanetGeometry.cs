@@ -21,29 +21,29 @@ public class PlanetGeometry : MonoBehaviour
 		// 2 = 8.
 		if (splitting > 0)
 		{
-			size_x = 1 << (int) splitting;
+			size_x = 1 << splitting;
 			size_y = size_x / 2;
 		}
-		int submeshCount = (int) (checked(size_x * size_y));
+		int submeshCount = checked(size_x * size_y);
 		int trisSubdivision = this.subdivision;
 		int latSubdivision = this.subdivision;
 		// With one submesh the longitude ring gets twice as many steps, since it spans a full turn
 		// while rows span half a turn.
 		if (splitting == 0)
 		{
-			latSubdivision = (int) (checked(latSubdivision * 2));
+			latSubdivision = checked(latSubdivision * 2);
 		}
 		// Rows and columns each have one extra vertex so the seam and poles are duplicated with
 		// their own UVs.
-		int vertsPerRow = (int) (checked(latSubdivision + 1));
-		int rows = (int) (checked(trisSubdivision + 1));
+		int vertsPerRow = checked(latSubdivision + 1);
+		int rows = checked(trisSubdivision + 1);
 		// rowsPerLayer and vertsPerLayer spread the whole sphere's angles over all tiles: with
 		// subdivision 20 and splitting 1, each tile's rows cover 20/20 of pi and its columns cover
 		// 20/40 of a full turn.
-		int rowsPerLayer = (int) (checked(trisSubdivision * size_y));
-		int vertsPerLayer = (int) (checked(latSubdivision * size_x));
+		int rowsPerLayer = checked(trisSubdivision * size_y);
+		int vertsPerLayer = checked(latSubdivision * size_x);
 		// Example, subdivision 20 and splitting 0: 41 × 21 × 1 = 861 vertices.
-		int count = (int) (checked(vertsPerRow * rows * submeshCount));
+		int count = checked(vertsPerRow * rows * submeshCount);
 		Vector3[] vertices = new Vector3[count];
 		Vector3[] normals = new Vector3[count];
 		Vector2[] uv = new Vector2[count];
@@ -77,7 +77,7 @@ public class PlanetGeometry : MonoBehaviour
 						normals[RuntimeServices.NormalizeArrayIndex(normals, j)] = point;
 						// V is flipped so the texture's top lies at higher latitude.
 						uv[RuntimeServices.NormalizeArrayIndex(uv, j)] = new Vector2(q_normalized, (1 - p_normalized));
-						j = (int) (checked(j + 1));
+						j = checked(j + 1);
 					}
 				}
 			}
@@ -85,8 +85,8 @@ public class PlanetGeometry : MonoBehaviour
 		mesh.vertices = vertices;
 		mesh.normals = normals;
 		mesh.uv = uv;
-		int n_triangles = (int) (checked(latSubdivision * trisSubdivision * 2));
-		int triangleCount = (int) (checked(n_triangles * submeshCount));
+		int n_triangles = checked(latSubdivision * trisSubdivision * 2);
+		int triangleCount = checked(n_triangles * submeshCount);
 		mesh.subMeshCount = submeshCount;
 		int triangleIndex = 0;
 		k = 0;
@@ -115,11 +115,11 @@ public class PlanetGeometry : MonoBehaviour
 						checked { triangles[RuntimeServices.NormalizeArrayIndex(triangles, triangleIndex * 3)] = (int) ring; }
 						checked { triangles[RuntimeServices.NormalizeArrayIndex(triangles, triangleIndex * 3 + 1)] = (int) next_ring; }
 						checked { triangles[RuntimeServices.NormalizeArrayIndex(triangles, triangleIndex * 3 + 2)] = (int) nextRingLatSubdivision; }
-						triangleIndex = (int) (checked(triangleIndex + 1));
+						triangleIndex = checked(triangleIndex + 1);
 						checked { triangles[RuntimeServices.NormalizeArrayIndex(triangles, triangleIndex * 3)] = (int) next_ring; }
 						checked { triangles[RuntimeServices.NormalizeArrayIndex(triangles, triangleIndex * 3 + 1)] = (int) next_ring_next_r0; }
 						checked { triangles[RuntimeServices.NormalizeArrayIndex(triangles, triangleIndex * 3 + 2)] = (int) nextRingLatSubdivision; }
-						triangleIndex = (int) (checked(triangleIndex + 1));
+						triangleIndex = checked(triangleIndex + 1);
 					}
 				}
 				mesh.SetTriangles(triangles, checked((int) submesh));
@@ -136,7 +136,7 @@ public class PlanetGeometry : MonoBehaviour
 			{
 				float layer = k * size_x + n;
 				var submesh_1 = k * size_x + n;
-				var material = renderer.materials[RuntimeServices.NormalizeArrayIndex(renderer.materials, (int) (checked((int) submesh_1)))];
+				var material = renderer.materials[RuntimeServices.NormalizeArrayIndex(renderer.materials, checked((int) submesh_1))];
 				if (transparent)
 				{
 					material.shader = Shader.Find("Particles/Alpha Blended");
@@ -148,7 +148,7 @@ public class PlanetGeometry : MonoBehaviour
 				material.color = Color.white;
 				// textures must hold at least submeshCount entries, in the same row-major order as
 				// the submeshes.
-				material.mainTexture = textures[RuntimeServices.NormalizeArrayIndex(textures, (int) (checked((int) layer)))];
+				material.mainTexture = textures[RuntimeServices.NormalizeArrayIndex(textures, checked((int) layer))];
 			}
 		}
 	}

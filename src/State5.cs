@@ -147,7 +147,7 @@ public class State5  : MonoBehaviour
 		{
 			this.oxygenRemaining = this.oxygenSupply.GetRemainingOxygen();
 			// Whole seconds since the level loaded, truncated: 299.9 gives 299.
-			this.timeElapsedInSeconds = ((int)Time.timeSinceLevelLoad);
+			this.timeElapsedInSeconds = (int)Time.timeSinceLevelLoad;
 			this.statsFinalized = true;
 		}
 	}
@@ -162,7 +162,7 @@ public class State5  : MonoBehaviour
 		UnityEngine.Object.Destroy(this.mainCamera);
 		this.debriefingCamera.active = true;
 		// Restores normal time in case a menu paused the game.
-		Time.timeScale = ((float)1);
+		Time.timeScale = 1;
 	}
 
 	/// <summary>

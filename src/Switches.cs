@@ -34,7 +34,7 @@ public class Switches  : MonoBehaviour
 		this.target = 120;
 		this.current_voltage = 0;
 		this.switches = new UnityScript.Lang.Array();
-		this.names = new UnityScript.Lang.Array(new [] {((object)("L6_switch_1")), ((object)("L6_switch_2")), ((object)("L6_switch_3")), ((object)("L6_switch_4")), ((object)("L6_switch_5"))});
+		this.names = new UnityScript.Lang.Array("L6_switch_1", "L6_switch_2", "L6_switch_3", "L6_switch_4", "L6_switch_5");
 	}
 
 	public virtual void Start()
@@ -84,7 +84,7 @@ public class Switches  : MonoBehaviour
 		for (; 0 < t; t--)
 		{
 			k = UnityEngine.Random.Range(0, this.answer_switches);
-			solution[(int)k] =  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", solution[(int)k],  5);
+			solution[k] = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", solution[k], 5);
 		}
 		int min = 1;
 		// Decoy values range from 5 up to below three quarters of the target: target 120 gives 5
@@ -119,9 +119,9 @@ public class Switches  : MonoBehaviour
 			temp_Info.Add("animations", GameObject.Find((string)this.names[i]).GetComponent(typeof(Animation)));
 			this.switches[i] = temp_Info;
 			// "used" marks answer switches; it is used only by PrintSolution.
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", nums[(int)target_item], this.answer_switches)))
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", nums[target_item], this.answer_switches)))
 			{
-				Boo.Lang.Runtime.RuntimeServices.SetSlice(this.switches[i], string.Empty, new [] {((object)("used")), ((object)(true))});
+				Boo.Lang.Runtime.RuntimeServices.SetSlice(this.switches[i], string.Empty, new object[] {"used", true});
 			}
 			nums.RemoveAt(target_item);
 		}
@@ -145,18 +145,18 @@ public class Switches  : MonoBehaviour
 	public virtual void ToggleSwitch(object n)
 	{
 		// n counts from 1, matching the number keys 1 to 5.
-		object _1 = this.switches[Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", n, (int)1))];
-		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("on"))})))
+		object _1 = this.switches[Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", n, 1))];
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"on"})))
 		{
-			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new [] {((object)("on")), ((object)(false))});
-			this.current_voltage -= Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("value"))}));
-			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("animations"))}), "CrossFade", new object[] {"off"}, typeof(MonoBehaviour));
+			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new object[] {"on", false});
+			this.current_voltage -= Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"value"}));
+			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"animations"}), "CrossFade", new object[] {"off"}, typeof(MonoBehaviour));
 		}
 		else
 		{
-			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new [] {((object)("on")), ((object)(true))});
-			this.current_voltage += Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("value"))}));
-			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new [] {((object)("animations"))}), "CrossFade", new object[] {"on"}, typeof(MonoBehaviour));
+			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new object[] {"on", true});
+			this.current_voltage += Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"value"}));
+			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"animations"}), "CrossFade", new object[] {"on"}, typeof(MonoBehaviour));
 		}
 	}
 
@@ -167,8 +167,8 @@ public class Switches  : MonoBehaviour
 		output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "------------------\n");
 		for (int i = 0; i < this.num_switches; i++)
 		{
-			output = (string)Boo.Lang.Runtime.RuntimeServices.Coerce( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", output,  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(" Switch ", (i + 1)), ": "), Boo.Lang.Runtime.RuntimeServices.GetSlice(this.switches[i], string.Empty, new [] {((object)("value"))}))), typeof(string));
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.GetSlice(this.switches[i], string.Empty, new [] {((object)("used"))})))
+			output = (string)Boo.Lang.Runtime.RuntimeServices.Coerce( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", output,  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(" Switch ", (i + 1)), ": "), Boo.Lang.Runtime.RuntimeServices.GetSlice(this.switches[i], string.Empty, new object[] {"value"}))), typeof(string));
+			if (Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.GetSlice(this.switches[i], string.Empty, new object[] {"used"})))
 			{
 				output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, " *");
 			}

@@ -138,8 +138,7 @@ public class AudioPlayer3 : MonoBehaviour
 			// 400 pixel box.
 			int w = cMsg.Length * 8;
 			GUI.Box( new Rect(Screen.width/2-w/2,75,w,50), "\n" + cMsg);
-			float dt;
-			dt = Time.time - t;
+			float dt = Time.time - t;
 			// The caption hides once the clip's length has passed since it started.
 			if(dt > audio.clip.length)
 				cOn=false;

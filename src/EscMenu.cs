@@ -462,14 +462,11 @@ public class EscMenu : MonoBehaviour {
     	int time_elapsed = (int) (oxygen.GetTimeElapsed());
     	object expectedTime =   CallMethod(state, "GetExpectedTime");
     	
-   		object e =    "\nCurrent Objective: "+GetCurrentObjective()+"\n\nOxygen Remaining: "+percent_oxygen +" %"+"\n\nTime Elapsed: "+time_elapsed+" s"+"\n\nExpected Time to Complete Mission: "+expectedTime+" s";
-    	return e;
+   		return "\nCurrent Objective: "+GetCurrentObjective()+"\n\nOxygen Remaining: "+percent_oxygen +" %"+"\n\nTime Elapsed: "+time_elapsed+" s"+"\n\nExpected Time to Complete Mission: "+expectedTime+" s";
     }
     
     public string GetCurrentObjective() {
-    	object objectives;
-
-    	objectives =    CallMethod(state, "GetObjectives");
+    	object objectives = CallMethod(state, "GetObjectives");
     	// This text is returned when no objective has a false status, which includes an empty
     	// list.
     	string objective = "Objectives Complete";

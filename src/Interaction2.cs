@@ -35,9 +35,8 @@ public class Interaction2 : MonoBehaviour
 		
 		if (Input.GetKeyDown ("return") || Input.GetKeyDown ("space") || Input.GetMouseButtonUp (0))
 		{
-			Vector3 fwd = transform.TransformDirection (Vector3.forward);
 			RaycastHit rh;
-			if (Physics.Raycast (transform.position, fwd, out rh, reach, layerMask))
+			if (Physics.Raycast (transform.position, forward, out rh, reach, layerMask))
 			{
 				GameObject obj = rh.transform.gameObject;
 				StartCoroutine(HandleInteraction (obj));

@@ -50,12 +50,10 @@ public void Start()
     UnityEngine.Debug.DrawRay(transform.position, (forwardInteract * reach), UnityEngine.Color.white);
     if (UnityEngine.Input.GetKeyDown("return") || UnityEngine.Input.GetKeyDown("space") || UnityEngine.Input.GetMouseButtonUp(0))
     {
-        UnityEngine.Vector3 forwardInteract2 = transform.TransformDirection(UnityEngine.Vector3.forward);
         UnityEngine.RaycastHit interactHit;
-        interactHit = new UnityEngine.RaycastHit();
         // The ray is limited to reach and to layerMask; only objects on those layers can be
         // collected.
-        if (UnityEngine.Physics.Raycast(transform.position, forwardInteract2, out interactHit, reach, layerMask))
+        if (UnityEngine.Physics.Raycast(transform.position, forwardInteract, out interactHit, reach, layerMask))
         {
             UnityEngine.GameObject victim = interactHit.transform.gameObject;
             HandleInteraction(victim);

@@ -59,18 +59,16 @@ public class Inventory5  : MonoBehaviour
 
 	public virtual void Start()
 	{
-		var temp_Info = new Boo.Lang.Hash();
-		temp_Info.Add("name", this.t1Name);
-		temp_Info.Add("icon", this.t1Icon);
-		temp_Info.Add("reticle", this.t1Reticle);
-		var _1 = temp_Info;
-		var temp_Info2 = new Boo.Lang.Hash();
-		temp_Info2.Add("name", this.t2Name);
-		temp_Info2.Add("icon", this.t2Icon);
-		temp_Info2.Add("reticle", this.t2Reticle);
-		var _2 = temp_Info2;
+		var tool1 = new Boo.Lang.Hash();
+		tool1.Add("name", this.t1Name);
+		tool1.Add("icon", this.t1Icon);
+		tool1.Add("reticle", this.t1Reticle);
+		var tool2 = new Boo.Lang.Hash();
+		tool2.Add("name", this.t2Name);
+		tool2.Add("icon", this.t2Icon);
+		tool2.Add("reticle", this.t2Reticle);
 		// Two slots; slot order decides cycling order and index 0 is the tool shown at start.
-		this.toolset = new Boo.Lang.Hash[] {_1, _2};
+		this.toolset = new Boo.Lang.Hash[] {tool1, tool2};
 		this.index = 0;
 		// Cached once, so tools added to toolset later are never reached by NextTool.
 		this.length = Boo.Lang.Runtime.RuntimeServices.GetProperty(this.toolset, "Length");

@@ -222,8 +222,7 @@ public class ToolState : MonoBehaviour {
 		// Zone children must be named zone1 through zoneN, where N is the child count.
 		// Random.Range with int arguments excludes the upper bound, so this picks 1..N.
 		int r = Random.Range(0, parent.childCount) + 1;
-		Transform selectedZone;
-		selectedZone = parent.Find("zone" + r);
+		Transform selectedZone = parent.Find("zone" + r);
 		
 		// Randomize position
 		initialLocation = RandLocInZone(selectedZone);

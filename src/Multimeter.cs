@@ -103,9 +103,8 @@ public class Multimeter  : MonoBehaviour
 			if (Physics.Raycast(transform.position, this.fwd, out this.hit, this.reach, this.layer_mask.value))
 			{
 				this.obj = this.hit.transform.gameObject;
-				string _1 = obj.name;
 				// Anything hit that is not the named box leaves the last reading unchanged.
-				if (_1 == this.switch_box_name)
+				if (obj.name == this.switch_box_name)
 				{
 					// The Switches component is looked up once and then reused for every later
 					// reading.

@@ -135,8 +135,7 @@ public class PlanetGeometry : MonoBehaviour
 			for (; n < size_x; n += 1)
 			{
 				float layer = k * size_x + n;
-				var submesh_1 = k * size_x + n;
-				var material = renderer.materials[RuntimeServices.NormalizeArrayIndex(renderer.materials, checked((int) submesh_1))];
+				var material = renderer.materials[RuntimeServices.NormalizeArrayIndex(renderer.materials, checked((int) layer))];
 				if (transparent)
 				{
 					material.shader = Shader.Find("Particles/Alpha Blended");

@@ -132,12 +132,7 @@ public class State5  : MonoBehaviour
 	/// </summary>
 	public virtual bool MissionIsComplete()
 	{
-		bool _1 = this.objective1Complete;
-		if (_1)
-		{
-			_1 = this.objective2Complete;
-		}
-		return _1;
+		return this.objective1Complete && this.objective2Complete;
 	}
 
 	public virtual void FinalizeStats()
@@ -188,22 +183,19 @@ public class State5  : MonoBehaviour
 	/// </summary>
 	public virtual Boo.Lang.Hash[] GetObjectives()
 	{
-		var temp_Info = new Boo.Lang.Hash();
-		temp_Info.Add("description", "Locate the Antenna");
-		temp_Info.Add("status", this.objective1Complete);
-		temp_Info.Add("value", this.VALUE_OF_OBJECTIVE_1);
-		var _1 = temp_Info;
-		var temp_Info2 = new Boo.Lang.Hash();
-		temp_Info2.Add("description", "Bring the Antenna Online");
-		temp_Info2.Add("status", this.objective2Complete);
-		temp_Info2.Add("value", this.VALUE_OF_OBJECTIVE_2);
-		var _2 = temp_Info2;
-		var temp_Info3 = new Boo.Lang.Hash();
-		temp_Info3.Add("description", "Verify the Link is Active.");
-		temp_Info3.Add("status", this.objective3Complete);
-		temp_Info3.Add("value", this.VALUE_OF_OBJECTIVE_3);
-		var _3 = temp_Info3;
-		return new Boo.Lang.Hash[] {_1, _2, _3};
+		var objective1 = new Boo.Lang.Hash();
+		objective1.Add("description", "Locate the Antenna");
+		objective1.Add("status", this.objective1Complete);
+		objective1.Add("value", this.VALUE_OF_OBJECTIVE_1);
+		var objective2 = new Boo.Lang.Hash();
+		objective2.Add("description", "Bring the Antenna Online");
+		objective2.Add("status", this.objective2Complete);
+		objective2.Add("value", this.VALUE_OF_OBJECTIVE_2);
+		var objective3 = new Boo.Lang.Hash();
+		objective3.Add("description", "Verify the Link is Active.");
+		objective3.Add("status", this.objective3Complete);
+		objective3.Add("value", this.VALUE_OF_OBJECTIVE_3);
+		return new Boo.Lang.Hash[] {objective1, objective2, objective3};
 	}
 
 	public virtual bool IsBriefingActive()

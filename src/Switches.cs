@@ -67,13 +67,12 @@ public class Switches  : MonoBehaviour
 
 	public virtual UnityScript.Lang.Array GenerateSolution()
 	{
-		UnityScript.Lang.Array temp_Array = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array solution = new UnityScript.Lang.Array();
 		int i = 0;
 		for (; i < this.num_switches; i++)
 		{
-			temp_Array[i] = 5;
+			solution[i] = 5;
 		}
-		UnityScript.Lang.Array solution = temp_Array;
 		// Upper bound is exclusive, so 2 to num_switches-1 switches form the answer; with 5
 		// switches, 2 to 4.
 		this.answer_switches = UnityEngine.Random.Range(2, this.num_switches);
@@ -113,11 +112,11 @@ public class Switches  : MonoBehaviour
 			// Assigns solution values to physical switches in random order, so the answer switches
 			// are not always the first ones.
 			target_item = UnityEngine.Random.Range(0, nums.length);
-			var temp_Info = new Boo.Lang.Hash();
-			temp_Info.Add("on", false);
-			temp_Info.Add("value", Boo.Lang.Runtime.RuntimeServices.GetSlice(solution, string.Empty, new [] {nums[target_item]}));
-			temp_Info.Add("animations", GameObject.Find((string)this.names[i]).GetComponent(typeof(Animation)));
-			this.switches[i] = temp_Info;
+			var switchInfo = new Boo.Lang.Hash();
+			switchInfo.Add("on", false);
+			switchInfo.Add("value", Boo.Lang.Runtime.RuntimeServices.GetSlice(solution, string.Empty, new [] {nums[target_item]}));
+			switchInfo.Add("animations", GameObject.Find((string)this.names[i]).GetComponent(typeof(Animation)));
+			this.switches[i] = switchInfo;
 			// "used" marks answer switches; it is used only by PrintSolution.
 			if (Boo.Lang.Runtime.RuntimeServices.ToBool( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", nums[target_item], this.answer_switches)))
 			{
@@ -145,18 +144,18 @@ public class Switches  : MonoBehaviour
 	public virtual void ToggleSwitch(object n)
 	{
 		// n counts from 1, matching the number keys 1 to 5.
-		object _1 = this.switches[Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", n, 1))];
-		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"on"})))
+		object switchInfo = this.switches[Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", n, 1))];
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetSlice(switchInfo, string.Empty, new object[] {"on"})))
 		{
-			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new object[] {"on", false});
-			this.current_voltage -= Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"value"}));
-			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"animations"}), "CrossFade", new object[] {"off"}, typeof(MonoBehaviour));
+			Boo.Lang.Runtime.RuntimeServices.SetSlice(switchInfo, string.Empty, new object[] {"on", false});
+			this.current_voltage -= Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(switchInfo, string.Empty, new object[] {"value"}));
+			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(switchInfo, string.Empty, new object[] {"animations"}), "CrossFade", new object[] {"off"}, typeof(MonoBehaviour));
 		}
 		else
 		{
-			Boo.Lang.Runtime.RuntimeServices.SetSlice(_1, string.Empty, new object[] {"on", true});
-			this.current_voltage += Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"value"}));
-			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(_1, string.Empty, new object[] {"animations"}), "CrossFade", new object[] {"on"}, typeof(MonoBehaviour));
+			Boo.Lang.Runtime.RuntimeServices.SetSlice(switchInfo, string.Empty, new object[] {"on", true});
+			this.current_voltage += Boo.Lang.Runtime.RuntimeServices.UnboxInt32( Boo.Lang.Runtime.RuntimeServices.GetSlice(switchInfo, string.Empty, new object[] {"value"}));
+			UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetSlice(switchInfo, string.Empty, new object[] {"animations"}), "CrossFade", new object[] {"on"}, typeof(MonoBehaviour));
 		}
 	}
 

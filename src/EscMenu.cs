@@ -120,11 +120,11 @@ public class EscMenu : MonoBehaviour {
 
 		mouseLook = gameObject.GetComponent("FreeMouseLook");
 		// Receive a mouse sensitivity value from previous mission, if it exists
-		object tmp = CallMethod(gameObject.GetComponent("User"), "GetMouseSensitivity");
+		object storedSensitivity = CallMethod(gameObject.GetComponent("User"), "GetMouseSensitivity");
 		// ToBool treats null, false and any numeric zero as missing, so a stored sensitivity of 0
 		// also falls back to 10.
-		if (!ToBool(tmp)) tmp = 10f;
-		SetMember(mouseLook, "sensitivityX", tmp);
+		if (!ToBool(storedSensitivity)) storedSensitivity = 10f;
+		SetMember(mouseLook, "sensitivityX", storedSensitivity);
 		// Y is copied from X after X has been set, so both axes share one value from the start.
 		SetMember(mouseLook, "sensitivityY", GetMember(mouseLook, "sensitivityX"));
 

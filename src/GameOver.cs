@@ -17,7 +17,7 @@ public class GameOver : MonoBehaviour
     private Color guiColorAttn;
     private object guiSkin;
 
-    // CONSTAINTS, DIMENSIONS
+    // CONSTANTS, DIMENSIONS
     private int BUTTON_WIDTH = 100;
     private int BUTTON_HEIGHT = 25;
     private int TEXTFIELD_WIDTH = 250;
@@ -315,22 +315,22 @@ public class GameOver : MonoBehaviour
     /// GetObjsRHS uses for each objective value.
     /// </summary>
     public string GetObjsLHS(object objs) {
-        var string_ = "\n";
+        var text = "\n";
         foreach (dynamic objective in (IEnumerable) objs) {
-            string_ += "\n\n" + objective["description"] + ":";
+            text += "\n\n" + objective["description"] + ":";
         }
-        return string_;
+        return text;
     }
 
     public string GetObjsRHS(object objs) {
-        var string_ = string.Empty;
+        var text = string.Empty;
         foreach (dynamic objective in (IEnumerable) objs) {
             if (objective["status"]) {
-                string_ += "\n\n" + objective["value"];
+                text += "\n\n" + objective["value"];
             } else {
-                string_ += "\n\nIncomplete";
+                text += "\n\nIncomplete";
             }
         }
-        return string_;
+        return text;
     }
 }

@@ -67,8 +67,8 @@ public class GraphicsModule : MonoBehaviour
 		var totalGrainSize = 1.0f;
 		
 		var incBlur = totalBlur / increments;
-		var incInstenityMin = totalIntensityMin / increments;
-		var incInstensityMax = totalIntensityMax / increments;
+		var incIntensityMin = totalIntensityMin / increments;
+		var incIntensityMax = totalIntensityMax / increments;
 		var incGrainSize = totalGrainSize / increments;
 		
 		// Effects are zeroed before they are enabled so the first rendered frame shows no blur or
@@ -97,12 +97,12 @@ public class GraphicsModule : MonoBehaviour
 		
 		for (var i = 0; i < increments; i++) {
 			motionBlur.blurAmount += incBlur;
-			noiseEffect.grainIntensityMin += incInstenityMin;
-			noiseEffect.grainIntensityMax += incInstensityMax;
+			noiseEffect.grainIntensityMin += incIntensityMin;
+			noiseEffect.grainIntensityMax += incIntensityMax;
 			noiseEffect.grainSize += incGrainSize;
 			bMotionBlur.blurAmount += incBlur;
-			bNoiseEffect.grainIntensityMin += incInstenityMin;
-			bNoiseEffect.grainIntensityMax += incInstensityMax;
+			bNoiseEffect.grainIntensityMin += incIntensityMin;
+			bNoiseEffect.grainIntensityMax += incIntensityMax;
 			bNoiseEffect.grainSize += incGrainSize;
 			yield return new WaitForSeconds(iTime);
 		}

@@ -241,7 +241,7 @@ public class LoginEVASelection8x600 : MonoBehaviour {
 
 	public void ShowUserDetail () {
 		
-		GUI.Label(new Rect(20, 20, TEXTFIELD_WIDTH, 25), (string)username, "heading");
+		GUI.Label(new Rect(20, 20, TEXTFIELD_WIDTH, BUTTON_HEIGHT), (string)username, "heading");
 		GUI.Box(new Rect(20, 20+BUTTON_HEIGHT, TEXTFIELD_WIDTH, 420), "");
 		GUI.Label(new Rect(20+PAD, 20+BUTTON_HEIGHT+PAD, TEXTFIELD_WIDTH-2*PAD, 420-2*PAD), user.PrintStats());
 		

@@ -47,7 +47,7 @@ public class Alert  : MonoBehaviour
 			GUI.color = this.alertColor;
 			// Width is estimated at 8 pixels per character.
 			int w = UnityScript.Lang.Extensions.get_length(this.msg) * 8;
-			GUI.Box(new Rect(Screen.width / 2 - w / 2, 175f, ((float)w), 50f), Boo.Lang.Runtime.RuntimeServices.op_Addition("\n", this.msg));
+			GUI.Box(new Rect(Screen.width / 2 - w / 2, 175f, w, 50f), Boo.Lang.Runtime.RuntimeServices.op_Addition("\n", this.msg));
 			// The start time is stored in whole seconds, so an alert may close up to a second
 			// early.
 			float elapsed = Time.time - this.t;

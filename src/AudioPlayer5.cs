@@ -138,7 +138,7 @@ public class AudioPlayer5 : MonoBehaviour, UnityScript.Scripting.IEvaluationDoma
 	
 	public virtual UnityScript.Scripting.EvaluationDomain GetEvaluationDomain()
 	{
-		if ((object) _domain == null) _domain = new UnityScript.Scripting.EvaluationDomain();
+		if (_domain == null) _domain = new UnityScript.Scripting.EvaluationDomain();
 		return _domain;
 	}
 	

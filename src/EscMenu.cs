@@ -458,8 +458,8 @@ public class EscMenu : MonoBehaviour {
     public object GetStatsString () {
     	// The remaining oxygen is scaled by 100 and truncated, so 0.756 shows as 75 %. This
     	// assumes a value from 0 to 1.
-    	int percent_oxygen = (int) ((float) oxygen.GetRemainingOxygen() * 100);
-    	int time_elapsed = (int) (oxygen.GetTimeElapsed());
+    	int percent_oxygen = (int) (oxygen.GetRemainingOxygen() * 100);
+    	int time_elapsed = oxygen.GetTimeElapsed();
     	object expectedTime =   CallMethod(state, "GetExpectedTime");
     	
    		return "\nCurrent Objective: "+GetCurrentObjective()+"\n\nOxygen Remaining: "+percent_oxygen +" %"+"\n\nTime Elapsed: "+time_elapsed+" s"+"\n\nExpected Time to Complete Mission: "+expectedTime+" s";
